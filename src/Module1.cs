@@ -1,0 +1,2999 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+
+internal partial class Module1
+{
+	[FixedAddressValueType]
+	internal static b.Progress vtablesProgress;
+
+	[FixedAddressValueType]
+	internal static int uninitialized;
+
+	[FixedAddressValueType]
+	internal static b.Progress nativeProgress;
+
+	[FixedAddressValueType]
+	internal static int initialized;
+
+	[FixedAddressValueType]
+	internal static b.Progress perProcessProgress;
+
+	[FixedAddressValueType]
+	internal static bool isDefaultDomain;
+
+	[FixedAddressValueType]
+	internal static b.Progress perAppDomainProgress;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitend_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe void* lockHandle;
+
+	[FixedAddressValueType]
+	internal static int lockRefCount;
+
+	[FixedAddressValueType]
+	internal static uint __exit_list_size_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+
+	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* DecodePointer(void* _Ptr);
+
+	[DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+	[SecurityCritical]
+	[SuppressUnmanagedCodeSecurity]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	public static extern unsafe void* EncodePointer(void* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesAppShutdown(CConvertFilesApp* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesAppInit(CConvertFilesApp* p0, ITormeraManager* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void TranslatableStringsLoad(CTranslatableStrings* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void AudioCoreRelease(IAudioCore* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MaintainStateDestroy(AFX_MAINTAIN_STATE2* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe AFX_MODULE_STATE* AfxGetStaticModuleState();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe AFX_MAINTAIN_STATE2* MaintainStateConstruct(AFX_MAINTAIN_STATE2* p0, AFX_MODULE_STATE* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StringArraySetAt(CStringArray* p0, int p1, ATL.w* p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StringArrayDestroy(CStringArray* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CStringArray* StringArrayConstruct(CStringArray* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PPQItemDestroy(CPPQItem* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PPQConnectorDestroy(CPPQConnector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPPQConnector* PPQConnectorConstruct(CPPQConnector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PPQItemReset(CPPQItem* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PPQItemRelease(CPPQItem* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPPQItem* PPQItemConstruct(CPPQItem* p0, [MarshalAs(UnmanagedType.U1)] bool p1, [MarshalAs(UnmanagedType.U1)] bool p2, [MarshalAs(UnmanagedType.U1)] bool p3, PLAYER_PROXY p4);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringAssign(ATL.w* p0, char* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringConstruct(ATL.w* p0, char* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe char* StringGetChars(ATL.ad* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.ad* SimpleStringConstruct(ATL.ad* p0, ATL.IAtlStringMgr* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.IAtlStringMgr* AfxGetStringManager();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StringDestroy(ATL.w* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void SimpleStringDestroy(ATL.ad* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringConstruct(ATL.w* p0, ATL.w* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void RaiseError(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ThrowBadArrayLength();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* OperatorNew(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxQueryExceptionSize();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxDetectRethrow(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _invalid_parameter_noinfo_noreturn();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void OperatorDelete(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ArrayDelete(void* p0, uint p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void OperatorDelete(void* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int StringCompare(ATL.w* p0, char* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* ArrayNew(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ArrayDelete(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool FirstTimeInitializatorRun(CFirstTimeInitializator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FirstTimeInitializatorDestroy(CFirstTimeInitializator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CFirstTimeInitializator* FirstTimeInitializatorConstruct(CFirstTimeInitializator* p0, ISystemDefaultPlaybackDevice* p1, ISystemPlaybackDeviceEnabler* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPlayerProxy* CreatePlayerProxy(PLAYER_PROXY p0, [MarshalAs(UnmanagedType.U1)] bool p1, ISystemDefaultPlaybackDevice* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* ConfigKeyGetName(RSConfigKey* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringFromString(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void CommandOptionArrayRegister(CCommandOptionArray* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool CommandParserExecute(CCommandParser* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool CommandParserParse(CCommandParser* p0, CStringArray* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void CommandParserDestroy(CCommandParser* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CCommandParser* CommandParserConstruct(CCommandParser* p0, CCommandOptionArray* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CTbhsdDisableCommand* TbhsdDisableCommandConstruct(CTbhsdDisableCommand* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CTbhsdEnableCommand* TbhsdEnableCommandConstruct(CTbhsdEnableCommand* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CTbhsdRefreshCommand* TbhsdRefreshCommandConstruct(CTbhsdRefreshCommand* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CTbhsdDetectCommand* TbhsdDetectCommandConstruct(CTbhsdDetectCommand* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CDefaultPlaybackDeviceRestoreCommand* DefaultPlaybackDeviceRestoreCommandConstruct(CDefaultPlaybackDeviceRestoreCommand* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void CommandOptionArrayDestroy(CCommandOptionArray* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CCommandOptionArray* CommandOptionArrayConstruct(CCommandOptionArray* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerShutdown(CVcdwManager* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void HookingVideoRecorderShutdown(CHookingVideoRecorder* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ReleaseGlobals();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool RemoveDirectoryRec(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* GetModulePath(ATL.w* p0, _CRSModule_.EModule p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GlobalInit();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GlobalCleanup();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void RuntimeCleanup();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool PrivilegedHelperConnect(CPrivilegedHelperClient* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool PrivilegedHelperIsConnected(CPrivilegedHelperClient* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool HsdDriverEnablerEnable(CPrivilegedHsdDriverEnabler* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void HsdDriverEnablerDestroy(CPrivilegedHsdDriverEnabler* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPrivilegedHsdDriverEnabler* HsdDriverEnablerConstruct(CPrivilegedHsdDriverEnabler* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool DigitalCaptureConfigLoad(CDigitalCaptureConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool DigitalCaptureConfigSave(CDigitalCaptureConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CDigitalCaptureConfig* GetDigitalCaptureConfig();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void StatisticsFlush();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StatisticsAddCount(CStatisticalDataCollector* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern ushort GetLanguageId();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerAttach(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerDetach(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PPQConnectorDisconnect(CPPQConnector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerAttachKeys(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerDetachKeys(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool PPQConnectorConnect(CPPQConnector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerEnable(CVcdwManager* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerSetWindow(CVcdwManager* p0, HWND__* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool CommandOptionIsSet(CCommandOption* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StatisticsAddEvent(CStatisticalDataCollector* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ConvertFilesConfigLoad(CConvertFilesConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPrivilegedHelperClient* GetPrivilegedHelperClient();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool PrivilegedHelperDisconnect(CPrivilegedHelperClient* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool isWinVistaOrLater();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GlobalSetup();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe IAudioCore* GetAudioCore();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CStatisticalDataCollector* GetStatisticalDataCollector();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ConvertFilesConfigSave(CConvertFilesConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CConvertFilesConfig* GetConvertFilesConfig();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerInit(CVcdwManager* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FileConversionCommandInit(CFileConversionCommand* p0, IFileConvertor* p1, IMediaAdministrator* p2, ITormeraManager* p3);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MediaAdministratorInit(CMediaAdministrator* p0, IConverterFeatures* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CConversionProgressReporter* GetConversionProgressReporter();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConversionProgressReporterInit(CConversionProgressReporter* p0, ITormeraManager* p1, IConverterFeatures* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CVcdwManager* GetVcdwManager();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerSetup(CVcdwManager* p0, ITormeraManager* p1, IConverterFeatures* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DvdRecorderInit(CDVDRecorder* p0, ITormeraManager* p1, IConverterFeatures* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void HookingVideoRecorderInit(CHookingVideoRecorder* p0, ITormeraManager* p1, IConverterFeatures* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FreeformScreenRecorderInit(CFreeformScreenRecorder* p0, ITormeraManager* p1, IConverterFeatures* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConverterOptionsHelperInit(CConverterOptionsHelper* p0, ITormeraManager* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void HsdDriverDetectorInit(CHsdDriverDetector* p0, ISystemPlaybackDeviceEnabler* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CDVDRecorder* DvdRecorderConstruct(CDVDRecorder* p0, IIdGenerator* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CHookingVideoRecorder* HookingVideoRecorderConstruct(CHookingVideoRecorder* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CFreeformScreenRecorder* FreeformScreenRecorderConstruct(CFreeformScreenRecorder* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CConverterOptionsHelper* ConverterOptionsHelperConstruct(CConverterOptionsHelper* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CVcdwDriverDetector* VcdwDriverDetectorConstruct(CVcdwDriverDetector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CHsdDriverDetector* HsdDriverDetectorConstruct(CHsdDriverDetector* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterConverterKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterFinalizeKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterPostProcessingKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterAudioKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterVideoKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterOutputKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterFormatKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterRecordingKeys(RSConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigRegisterBaseKeys(RSConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void IdGeneratorDestroy(CIdGenerator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CIdGenerator* IdGeneratorConstruct(CIdGenerator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FileConversionCommandDestroy(CFileConversionCommand* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CFileConversionCommand* FileConversionCommandConstruct(CFileConversionCommand* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void AfxThrowInvalidArgException();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void AfxThrowMemoryException();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int* _errno();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _invalid_parameter_noinfo();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CPostProcessingConfig* GetPostProcessingConfig();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool PostProcessingConfigIsEnabled(CPostProcessingConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool SystemShutdownerShutdown(CSystemShutdowner* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void SystemShutdownerDestroy(CSystemShutdowner* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CSystemShutdowner* SystemShutdownerConstruct(CSystemShutdowner* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void AddFolderProviderDestroy(CAddFolderInputMediaProvider* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CAddFolderInputMediaProvider* AddFolderProviderConstruct(CAddFolderInputMediaProvider* p0, CWnd* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CWnd* WndFromHandle(HWND__* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool SimpleStringIsEmpty(ATL.ad* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint ArchiveRead(CArchive* p0, void* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void AfxThrowArchiveException(int p0, char* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ArchiveWrite(CArchive* p0, void* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint ArchiveReadCount(CArchive* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ArchiveWriteCount(CArchive* p0, uint p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void BatchSchedulerSetCaptureSpeed(CBatchScheduler* p0, double p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DrmErrorsReporterReport(CDRMConversionErrorsReporter* p0, int p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DrmErrorsReporterDestroy(CDRMConversionErrorsReporter* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CDRMConversionErrorsReporter* DrmErrorsReporterConstruct(CDRMConversionErrorsReporter* p0, IMusicOrganizerNative* p1, IOptions* p2, CWnd* p3);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfirmStopDlgClose(CConfirmStopDlg* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int TaskDialogShow(CXTaskDialog* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int ConfirmStopDlgShow(CConfirmStopDlg* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfirmStopDlgSetOption(CConfirmStopDlg* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool BatchSchedulerIsRunning(CBatchScheduler* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfirmStopDlgSetChecked(CConfirmStopDlg* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfirmStopDlgSetTitle(CConfirmStopDlg* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfirmStopDlgSetText(CConfirmStopDlg* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CConfirmStopDlg* ConfirmStopDlgConstruct(CConfirmStopDlg* p0, HWND__* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int AfxMessageBox(char* p0, uint p1, uint p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool CreateDirectoryRec(ATL.w* p0, _SECURITY_ATTRIBUTES* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int PathIsDirectoryW(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int AfxMessageBox(uint p0, uint p1, uint p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool MediaAdministratorHasMedia(CMediaAdministrator* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int StringArrayAppend(CStringArray* p0, CStringArray* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool MoProviderProvide(CMOInputMediaProvider* p0, IMediaAdministrator* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MoProviderDestroy(CMOInputMediaProvider* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CMOInputMediaProvider* MoProviderConstruct(CMOInputMediaProvider* p0, ag* p1, IMusicOrganizerNative* p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StringArraySetSize(CStringArray* p0, int p1, int p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ProgressReporterRemoveTotalListener(CConversionProgressReporter* p0, ITotalConversionProgressListener* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void Sleep(uint p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ProgressReporterAddTotalListener(CConversionProgressReporter* p0, ITotalConversionProgressListener* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void BatchSchedulerInit(CBatchScheduler* p0, ITormeraManager* p1, IConverterFeatures* p2, IPostProcessor* p3);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CBatchScheduler* BatchSchedulerConstruct(CBatchScheduler* p0, ICOInitiator* p1, IVideoThumbnailGrabber* p2, IIdGenerator* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringAssign(ATL.w* p0, ATL.w* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* StringConstruct(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetSelectedCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetProtectedCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* ConvertFilesConfigGetOutputFolder(CConvertFilesConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesConfigSetKeepFolders(CConvertFilesConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ConvertFilesConfigGetKeepFolders(CConvertFilesConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesConfigSetOutputFolder(CConvertFilesConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* ConvertFilesConfigGetFormat(CConvertFilesConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* GetDefaultOutputFolder(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* GetTempFolder(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PostProcessingConfigSetAction(CPostProcessingConfig* p0, uint p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint PostProcessingConfigGetAction(CPostProcessingConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesConfigSetOverwrite(CConvertFilesConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ConvertFilesConfigGetOverwrite(CConvertFilesConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void PostProcessingConfigSetEnabled(CPostProcessingConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FinalizeConfigSetOpenFolder(CFinalizeConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FinalizeConfigSetShutdown(CFinalizeConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool FinalizeConfigGetOpenFolder(CFinalizeConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CFinalizeConfig* GetFinalizeConfig();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool FinalizeConfigGetShutdown(CFinalizeConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConvertFilesConfigSetDeleteSource(CConvertFilesConfig* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ConvertFilesConfigGetDeleteSource(CConvertFilesConfig* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* PostProcessingConfigGetTarget(CPostProcessingConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FinalizeConfigGetCommand(CFinalizeConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FinalizeConfigGetFolder(CFinalizeConfig* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerUnsubscribeConverter(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerUnsubscribeGeneral(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerSubscribeConverter(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ConfigListenerSubscribeGeneral(IRSConfigListener* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int GetConversionThreads();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int GetConversionPriority();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool IsTrialVersion();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool IsVideoEnabled();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool IsBurningEnabled();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetVideoCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetAudioCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetConvertedCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint MediaAdministratorGetFailedCount(CMediaAdministrator* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool IsSupportedMediaFile(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MediaAdministratorAddFiles(CMediaAdministrator* p0, CStringArray* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MediaAdministratorAddObserver(CMediaAdministrator* p0, IMediaObserver* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void MediaAdministratorRemoveObserver(CMediaAdministrator* p0, IMediaObserver* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ProgressReporterSetPreview(CConversionProgressReporter* p0, ITrackRecordingPreview* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ProgressReporterRemoveTrackListener(CConversionProgressReporter* p0, ITrackConversionProgressListener* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ProgressReporterAddTrackListener(CConversionProgressReporter* p0, ITrackConversionProgressListener* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FormatDouble(ATL.w* p0, double p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FormatInt(ATL.w* p0, int p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FormatWithCount(ATL.w* p0, ATL.w* p1, int p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FormatProgressText(ATL.w* p0, [MarshalAs(UnmanagedType.U1)] bool p1, int p2, double p3, [MarshalAs(UnmanagedType.U1)] bool p4, [MarshalAs(UnmanagedType.U1)] bool p5, int p6);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* FormatPath(ATL.w* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ITunesProxyAddToPlaylist(CiTunesPlayerProxy* p0, ATL.w* p1, ATL.w* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ITunesProxyAddTrack(CiTunesPlayerProxy* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ITunesProxyRemoveTrack(CiTunesPlayerProxy* p0, ATL.w* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CiTunesPlayerProxy* ITunesProxyConstruct(CiTunesPlayerProxy* p0, ISystemDefaultPlaybackDevice* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerSetBurnEnabled(CVcdwManager* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool VcdwManagerIsBurnEnabled(CVcdwManager* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* LocalFree(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _com_issue_error(int p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerRemoveListener(CVcdwManager* p0, IVcdwEventListener* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VcdwManagerAddListener(CVcdwManager* p0, IVcdwEventListener* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.CAtlComModule* AtlComModuleConstruct(ATL.CAtlComModule* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void AtlComModuleTerm(ATL.CAtlComModule* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void AtlComModuleDestroy(ATL.CAtlComModule* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void free(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void AfxThrowOleException(int p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint RegisterWindowMessageW(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void OutputDebugStringW(char* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.w* GetCommonAppDataDir(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool FileExists(ATL.w* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe char* GetAppDir();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void LogDestroy(BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe BelsaTra.BaseServices.log4NetNativeWrapper.Log* LogConstruct(BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0, ATL.w* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int AfxIsModuleDll();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int InternalDllMain(HINSTANCE__* p0, uint p1, void* p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe HINSTANCE__* AfxGetInstanceHandleHelper();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int RawDllMain(HINSTANCE__* p0, uint p1, void* p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* _getFiberPtrId();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _cexit();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void abort();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __security_init_cookie();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void terminate();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool _Init_thread_wait(uint p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_notify();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_unlock();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_lock();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int crExceptionFilter(uint p0, _EXCEPTION_POINTERS* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int crGetLastErrorMsgW(char* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int TerminateProcess(void* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* GetCurrentProcess();
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool IsFeatureAllowed(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature, [MarshalAs(UnmanagedType.U1)] bool bAllowBuyNowDialog)
+	{
+		// The validator handle sits 4 bytes into the native object, and the feature enum is
+		// converted to the managed form before the call.
+		bool result = (bool)GetFeaturesValidator((z*)((nint)self + 4)).isFeatureAllowed(convertEnumValue(feature), bAllowBuyNowDialog);
+		return result;
+	}
+
+	internal unsafe static int GetFeatureTimeLimit(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature, [MarshalAs(UnmanagedType.U1)] bool silent)
+	{
+		int result = (int)GetFeaturesValidator((z*)((nint)self + 4)).getFeatureTimeLimit(convertEnumValue(feature), silent);
+		return result;
+	}
+
+	internal unsafe static void OnLimitExceeded(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature)
+	{
+		GetFeaturesValidator((z*)((nint)self + 4)).onLimitExceeded(convertEnumValue(feature));
+	}
+
+	internal unsafe static void IncrementDemoCounter(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature, [MarshalAs(UnmanagedType.U1)] bool bAllowBuyNowDialog)
+	{
+		// Each call raises the demo counter by exactly 1.
+		GetFeaturesValidator((z*)((nint)self + 4)).incrementDemoCounter(convertEnumValue(feature), 1, bAllowBuyNowDialog);
+	}
+
+	/// <summary>
+	/// True when no managed state is attached to the item; the handle lives 584 bytes into the
+	/// native object.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool HasNoManagedState(CPPQItemWithManagedData* self)
+	{
+		int isEmpty;
+		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) == null)
+		{
+			isEmpty = 1;
+		}
+		else
+		{
+			isEmpty = 0;
+		}
+		bool result = isEmpty != 0;
+		return result;
+	}
+
+	/// <summary>
+	/// An item with no managed state counts as neither failed nor stopped.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool IsFailedOrStopped(CPPQItemWithManagedData* self)
+	{
+		bool result;
+		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) != null)
+		{
+			int isFinished;
+			if (!GetItemState((y*)((nint)self + 584)).IsFailed && !GetItemState((y*)((nint)self + 584)).IsStopped)
+			{
+				isFinished = 0;
+			}
+			else
+			{
+				isFinished = 1;
+			}
+			result = isFinished != 0;
+		}
+		else
+		{
+			result = false;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// An item with no managed state counts as not processing, the opposite default from the
+	/// failed-or-stopped check.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool IsNotProcessing(CPPQItemWithManagedData* self)
+	{
+		bool result;
+		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) != null)
+		{
+			int isIdle;
+			if (!GetItemState((y*)((nint)self + 584)).IsProcessing)
+			{
+				isIdle = 1;
+			}
+			else
+			{
+				isIdle = 0;
+			}
+			result = isIdle != 0;
+		}
+		else
+		{
+			result = true;
+		}
+		return result;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static PostProcessing.IPostProcessing GetPostProcessing(x* self)
+	{
+		PostProcessing.IPostProcessing result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (PostProcessing.IPostProcessing)gCHandle.Target;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static x* SetPostProcessing(x* self, PostProcessing.IPostProcessing value)
+	{
+		x* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void FreePostProcessingHandle(x* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal unsafe static x* AllocPostProcessingHandle(x* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemState(y* self)
+	{
+		TormeraItems.ManagedTormeraItemState result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (TormeraItems.ManagedTormeraItemState)gCHandle.Target;
+		return result;
+	}
+
+	/// <summary>
+	/// Same read as GetItemState; a null target gives null here, which the state checks use for the
+	/// missing-state case.
+	/// </summary>
+	[SecuritySafeCritical]
+	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemStateOrNull(y* self)
+	{
+		TormeraItems.ManagedTormeraItemState result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (TormeraItems.ManagedTormeraItemState)gCHandle.Target;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static y* SetItemState(y* self, TormeraItems.ManagedTormeraItemState value)
+	{
+		y* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static void FreeItemStateHandle(y* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal unsafe static y* AllocItemStateHandle(y* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static ManagedInterfaces.IFeaturesValidator GetFeaturesValidator(z* self)
+	{
+		ManagedInterfaces.IFeaturesValidator result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (ManagedInterfaces.IFeaturesValidator)gCHandle.Target;
+		return result;
+	}
+
+	/// <summary>
+	/// Copies only the node pointer from the first field of the source into the target.
+	/// </summary>
+	internal unsafe static std.aa* CopyNodePointer(std.ab* self, std.aa* target)
+	{
+		std.aa* result;
+		std.ae* node = (std.ae*)(*(int*)self);
+		*(int*)target = (int)node;
+		result = target;
+		return result;
+	}
+
+	internal static int _AfxInitManaged()
+	{
+		int result = 0;
+		return result;
+	}
+
+	internal unsafe static void* AllocateElements(uint _Count, uint _Sz, [MarshalAs(UnmanagedType.U1)] bool _Try_aligned_allocation)
+	{
+		void* block = default(void*);
+		void* result;
+		// A zero count returns a null block without allocating.
+		if (_Count == 0)
+		{
+			result = block;
+		}
+		else
+		{
+			// Reject counts whose byte size would not fit in 32 bits; for example 0x40000000
+			// elements of 4 bytes would wrap to zero.
+			if (uint.MaxValue / _Sz < _Count)
+			{
+				ThrowBadArrayLength();
+			}
+			uint size = _Count * _Sz;
+			// Blocks of 4096 bytes or more get 32-byte alignment, with 35 bytes of slack so the
+			// aligned start can move up and still leave 4 bytes below it for the raw pointer.
+			if (_Try_aligned_allocation && size >= 4096u)
+			{
+				// If adding the slack wraps past uint.MaxValue the padded size comes out smaller
+				// than the request, so that is treated as a bad length.
+				uint paddedSize = size + 32 + 3;
+				if (paddedSize <= size)
+				{
+					ThrowBadArrayLength();
+				}
+				uint rawBlock = (uint)OperatorNew(paddedSize);
+				if (rawBlock == 0)
+				{
+					_invalid_parameter_noinfo_noreturn();
+				}
+				// Round up to the next multiple of 32 after the 4-byte slot; for example raw
+				// 0x1004 gives (0x1004 + 35) & ~31 = 0x1020.
+				block = (void*)(rawBlock + 35u & 4294967264u);
+				*(int*)((nint)block - 4) = (int)rawBlock;
+			}
+			else
+			{
+				block = OperatorNew(size);
+				if (block == null)
+				{
+					_invalid_parameter_noinfo_noreturn();
+				}
+			}
+			result = block;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Registration order is fixed from base keys to converter-specific keys; recording keys are
+	/// registered with the flag off.
+	/// </summary>
+	internal unsafe static void RegisterConfigKeys(CConverterTormeraComponentNative* self, RSConfig* pConfig)
+	{
+		ConfigRegisterBaseKeys(pConfig);
+		ConfigRegisterRecordingKeys(pConfig, false);
+		ConfigRegisterFormatKeys(pConfig);
+		ConfigRegisterOutputKeys(pConfig);
+		ConfigRegisterVideoKeys(pConfig);
+		ConfigRegisterAudioKeys(pConfig);
+		ConfigRegisterPostProcessingKeys(pConfig);
+		ConfigRegisterFinalizeKeys(pConfig);
+		ConfigRegisterConverterKeys(pConfig);
+	}
+
+	internal unsafe static void FormatStringDestroy(CFormatString* self)
+	{
+		StringDestroy((ATL.w*)self);
+	}
+
+	/// <summary>
+	/// The manager and feature pointers are stored before the scheduler is initialized with them.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool InitializeBusinessLogic(ConverterBusinessLogicNative* self, ITormeraManager* pTormeraManager, IConverterFeatures* pITormeraFeatures, IPostProcessor* pPostProcessor)
+	{
+		*(int*)((nint)self + 20) = (int)pTormeraManager;
+		*(int*)((nint)self + 24) = (int)pITormeraFeatures;
+		BatchSchedulerInit((CBatchScheduler*)(*(int*)((nint)self + 28)), pTormeraManager, pITormeraFeatures, pPostProcessor);
+		ConverterBusinessLogicNative* pListener;
+		// The total-progress listener is the interface part of this object, 12 bytes in; a null
+		// object passes a null listener instead of an offset pointer.
+		if (self != null)
+		{
+			pListener = (ConverterBusinessLogicNative*)((nint)self + 12);
+		}
+		else
+		{
+			pListener = (ConverterBusinessLogicNative*)0;
+		}
+		ProgressReporterAddTotalListener(GetConversionProgressReporter(), (ITotalConversionProgressListener*)pListener);
+		// Each managed wrapper subscribes itself; SetBusinessLogic must have filled the handles
+		// first, or these calls reach null targets.
+		GetTrackCollection((dr*)((nint)self + 64)).Subscribe();
+		GetTrackConversionProgress((dq*)((nint)self + 68)).Subscribe();
+		GetTrackConversionPreview((dp*)((nint)self + 72)).Subscribe();
+		GetServiceConfig((ds*)((nint)self + 60)).Subscribe();
+		GetVcdw((dn*)((nint)self + 76)).Subscribe();
+		bool result = true;
+		return result;
+	}
+
+	/// <summary>
+	/// The business-logic handle is set first, because every later handle is filled from objects
+	/// the business logic returns.
+	/// </summary>
+	internal unsafe static void SetBusinessLogic(ConverterBusinessLogicNative* self, Converter.ConverterBusinessLogic businessLogic)
+	{
+		SetBusinessLogicHandle((dt*)((nint)self + 56), businessLogic);
+		SetServiceConfig((ds*)((nint)self + 60), (Converter.ConverterServiceConfig)GetBusinessLogic((dt*)((nint)self + 56)).GetConfig());
+		SetTrackCollection((dr*)((nint)self + 64), (Converter.ConverterTrackCollection)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackCollection());
+		SetTrackConversionProgress((dq*)((nint)self + 68), (Converter.ConverterTrackConversionProgress)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackConversionProgress());
+		SetTrackConversionPreview((dp*)((nint)self + 72), (Converter.ConverterTrackConversionPreview)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackConversionPreview());
+		SetVcdw((dn*)((nint)self + 76), (Converter.ConverterVcdw)GetBusinessLogic((dt*)((nint)self + 56)).GetVcdw());
+	}
+
+	internal unsafe static void SetStartStopListener(ConverterBusinessLogicNative* self, IConversionStartStopListener* pConversionStartStopListener)
+	{
+		*(int*)((nint)self - 4 + 32) = (int)pConversionStartStopListener;
+	}
+
+	internal unsafe static void CloseConfirmStopDialog(ConverterBusinessLogicNative* self)
+	{
+		// The dialog is closed only when one is present; a zero pointer means no dialog is
+		// showing.
+		if (*(int*)((nint)self + 36) != 0)
+		{
+			ConfirmStopDlgClose((CConfirmStopDlg*)(*(int*)((nint)self + 36)));
+		}
+	}
+
+	/// <summary>
+	/// Self points 12 bytes into the outer object here, hence the -12 adjustments; a new session
+	/// resets the in-progress count to zero.
+	/// </summary>
+	internal unsafe static void OnSessionBegin(ConverterBusinessLogicNative* self, int sessionId, ConvertSession sessionType)
+	{
+		*(int*)((nint)self - 12 + 52) = sessionId;
+		*(int*)((nint)self - 12 + 44) = 0;
+		int isVcd;
+		// Only VCD burn sessions are reported as VCD; every other session type gives false.
+		if (sessionType == ConvertSession.CS_BURN_VCD)
+		{
+			isVcd = 1;
+		}
+		else
+		{
+			isVcd = 0;
+		}
+		bool isVcdSession = isVcd != 0;
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionBegin(sessionId, isVcdSession);
+	}
+
+	internal unsafe static void OnSessionProgressInit(ConverterBusinessLogicNative* self, int trackCount, [MarshalAs(UnmanagedType.U1)] bool hasAllTracksDuration, int allTracksDuration, [MarshalAs(UnmanagedType.U1)] bool hasProtectedTracks)
+	{
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressInit(trackCount, hasAllTracksDuration, allTracksDuration, hasProtectedTracks);
+	}
+
+	internal unsafe static void OnSessionProgressUpdateDuration(ConverterBusinessLogicNative* self, int allTracksDuration, int recordedDuration, int estimatedLeftTime, double captureSpeed)
+	{
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateDuration(allTracksDuration, recordedDuration, estimatedLeftTime, captureSpeed);
+	}
+
+	internal unsafe static void OnSessionProgressUpdateCaptureSpeed(ConverterBusinessLogicNative* self, double captureSpeed)
+	{
+		// The native scheduler is told the capture speed before the managed event is raised with
+		// the same value.
+		BatchSchedulerSetCaptureSpeed((CBatchScheduler*)(*(int*)((nint)self - 12 + 28)), captureSpeed);
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateCaptureSpeed(captureSpeed);
+	}
+
+	internal unsafe static void OnSessionProgressUpdateTracksCount(ConverterBusinessLogicNative* self, uint recordedTracksCount, uint skippedTracksCount, uint inprogressTracksCount, uint corruptTracksCount)
+	{
+		*(int*)((nint)self - 12 + 44) = (int)inprogressTracksCount;
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateTracksCount(recordedTracksCount, skippedTracksCount, inprogressTracksCount, corruptTracksCount);
+	}
+
+	internal unsafe static void OnSessionStatusTextUpdate(ConverterBusinessLogicNative* self, char* statusText)
+	{
+		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionStatusTextUpdate(new string(statusText));
+	}
+
+	internal unsafe static double GetUpdateInterval(ConverterBusinessLogicNative* self)
+	{
+		// The update interval is always 300.
+		double result = 300.0;
+		return result;
+	}
+
+	internal unsafe static void DestroyStringVector(std.dm* self)
+	{
+		TidyStringVector(self);
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterVcdw GetVcdw(dn* self)
+	{
+		Converter.ConverterVcdw result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterVcdw)gCHandle.Target;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static dn* SetVcdw(dn* self, Converter.ConverterVcdw value)
+	{
+		dn* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static void FreeVcdwHandle(dn* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dn* AllocVcdwHandle(dn* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterTrackConversionPreview GetTrackConversionPreview(dp* self)
+	{
+		Converter.ConverterTrackConversionPreview result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterTrackConversionPreview)gCHandle.Target;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static dp* SetTrackConversionPreview(dp* self, Converter.ConverterTrackConversionPreview value)
+	{
+		dp* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static void FreeTrackConversionPreviewHandle(dp* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dp* AllocTrackConversionPreviewHandle(dp* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterTrackConversionProgress GetTrackConversionProgress(dq* self)
+	{
+		Converter.ConverterTrackConversionProgress result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterTrackConversionProgress)gCHandle.Target;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dq* SetTrackConversionProgress(dq* self, Converter.ConverterTrackConversionProgress value)
+	{
+		dq* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static void FreeTrackConversionProgressHandle(dq* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dq* AllocTrackConversionProgressHandle(dq* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterTrackCollection GetTrackCollection(dr* self)
+	{
+		Converter.ConverterTrackCollection result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterTrackCollection)gCHandle.Target;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dr* SetTrackCollection(dr* self, Converter.ConverterTrackCollection value)
+	{
+		dr* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void FreeTrackCollectionHandle(dr* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal unsafe static dr* AllocTrackCollectionHandle(dr* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterServiceConfig GetServiceConfig(ds* self)
+	{
+		Converter.ConverterServiceConfig result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterServiceConfig)gCHandle.Target;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static ds* SetServiceConfig(ds* self, Converter.ConverterServiceConfig value)
+	{
+		ds* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void FreeServiceConfigHandle(ds* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal unsafe static ds* AllocServiceConfigHandle(ds* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterBusinessLogic GetBusinessLogic(dt* self)
+	{
+		Converter.ConverterBusinessLogic result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterBusinessLogic)gCHandle.Target;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static dt* SetBusinessLogicHandle(dt* self, Converter.ConverterBusinessLogic value)
+	{
+		dt* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void FreeBusinessLogicHandle(dt* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dt* AllocBusinessLogicHandle(dt* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	internal unsafe static void TidyStringVector(std.dm* self)
+	{
+		// A null first pointer means the vector owns no storage, so there is nothing to free.
+		if (*(int*)self != 0)
+		{
+			ATL.w* last = (ATL.w*)(*(int*)((nint)self + 4));
+			ATL.w* first = (ATL.w*)(*(int*)self);
+			ATL.w* current = first;
+			while (current != last)
+			{
+				StringDestroy(current);
+				current = (ATL.w*)((nint)current + 4);
+			}
+			// Capacity in elements is the byte span to the end of storage divided by 4; for
+			// example a 40-byte span holds 10 strings.
+			uint count = (uint)((*(int*)((nint)self + 8) - *(int*)self) >> 2);
+			ATL.w* storage = (ATL.w*)(*(int*)self);
+			ajh((void*)storage, count, 4u);
+			*(int*)self = 0;
+			*(int*)((nint)self + 4) = 0;
+			*(int*)((nint)self + 8) = 0;
+		}
+	}
+
+	internal unsafe static int AppendIds(ag* self, ag* src)
+	{
+		// Appending an array to itself is rejected, since resizing would invalidate the source
+		// while it is being copied.
+		if (self == src)
+		{
+			AfxThrowInvalidArgException();
+		}
+		// The old size is both the copy start and the return value: the index of the first
+		// appended element.
+		int oldSize = *(int*)((nint)self + 8);
+		ane(self, *(int*)((nint)self + 8) + *(int*)((nint)src + 8), -1);
+		CopyIds((CUniqueTormeraId*)(*(int*)((nint)self + 4) + oldSize * 4), (CUniqueTormeraId*)(*(int*)((nint)src + 4)), *(int*)((nint)src + 8));
+		int result = oldSize;
+		return result;
+	}
+
+	internal unsafe static void SerializeIds(ag* self, CArchive* A_0)
+	{
+		int isStoring;
+		// A clear low bit of the archive mode is treated as storing; when loading, the array is
+		// resized to the stored count before elements are read.
+		if ((*(int*)((nint)A_0 + 24) & 1) == 0)
+		{
+			isStoring = 1;
+		}
+		else
+		{
+			isStoring = 0;
+		}
+		if (isStoring != 0)
+		{
+			ArchiveWriteCount(A_0, (uint)(*(int*)((nint)self + 8)));
+		}
+		else
+		{
+			uint uNewLen = ArchiveReadCount(A_0);
+			ane(self, (int)uNewLen, -1);
+		}
+		SerializeIdElements(A_0, (CUniqueTormeraId*)(*(int*)((nint)self + 4)), *(int*)((nint)self + 8));
+	}
+
+	internal unsafe static void CopyIds(CUniqueTormeraId* pDest, CUniqueTormeraId* pSrc, int nCount)
+	{
+		int isValid;
+		// Null pointers are allowed only when the count is zero.
+		if (nCount != 0 && (pDest == null || pSrc == null))
+		{
+			isValid = 0;
+		}
+		else
+		{
+			isValid = 1;
+		}
+		if (isValid == 0)
+		{
+			AfxThrowInvalidArgException();
+		}
+		while (true)
+		{
+			int remaining = nCount;
+			nCount--;
+			if (remaining == 0)
+			{
+				break;
+			}
+			CUniqueTormeraId* pSource = pSrc;
+			CUniqueTormeraId* pTarget = pDest;
+			pDest = (CUniqueTormeraId*)((nint)pDest + 4);
+			// Elements are copied one at a time by string assignment, not as raw bytes, so
+			// reference counts stay correct.
+			StringAssign((ATL.w*)pTarget, (ATL.w*)pSource);
+			pSrc = (CUniqueTormeraId*)((nint)pSrc + 4);
+		}
+	}
+
+	internal unsafe static void SerializeIdElements(CArchive* ar, CUniqueTormeraId* pElements, int nCount)
+	{
+		int isValid;
+		// A null element pointer is allowed only for a zero count.
+		if (nCount != 0 && pElements == null)
+		{
+			isValid = 0;
+		}
+		else
+		{
+			isValid = 1;
+		}
+		if (isValid == 0)
+		{
+			AfxThrowInvalidArgException();
+		}
+		if ((*(int*)((nint)ar + 24) & 1) == 0)
+		{
+			uint remaining = (uint)nCount;
+			CUniqueTormeraId* current = pElements;
+			while (remaining > 0u)
+			{
+				uint chunk;
+				// Chunks of at most 536870911 elements keep each byte count, 4 times the chunk,
+				// below 2^31.
+				if (remaining < 536870911u)
+				{
+					chunk = remaining;
+				}
+				else
+				{
+					chunk = 536870911u;
+				}
+				uint bytes = chunk * 4u;
+				ArchiveWrite(ar, current, bytes);
+				remaining -= chunk;
+				current = (CUniqueTormeraId*)((nint)current + (int)bytes);
+			}
+		}
+		else
+		{
+			uint remaining = (uint)nCount;
+			CUniqueTormeraId* current = pElements;
+			while (remaining > 0u)
+			{
+				uint chunk;
+				if (remaining < 536870911u)
+				{
+					chunk = remaining;
+				}
+				else
+				{
+					chunk = 536870911u;
+				}
+				uint bytes = chunk * 4u;
+				// A short read throws an archive exception with code 3 instead of leaving partly
+				// filled elements.
+				if (ArchiveRead(ar, current, bytes) != bytes)
+				{
+					AfxThrowArchiveException(3, null);
+				}
+				remaining -= chunk;
+				current = (CUniqueTormeraId*)((nint)current + (int)(chunk * 4u));
+			}
+		}
+	}
+
+	internal unsafe static void OperatorDelete(void* A_0, void* A_1)
+	{
+	}
+
+	internal unsafe static void ObjectDestroy(CObject* self)
+	{
+	}
+
+	internal unsafe static void SubscribeServiceConfig(ConverterServiceConfigNative* self)
+	{
+		ConfigListenerSubscribeGeneral((IRSConfigListener*)self);
+		ConfigListenerSubscribeConverter((IRSConfigListener*)self);
+	}
+
+	internal unsafe static void UnsubscribeServiceConfig(ConverterServiceConfigNative* self)
+	{
+		ConfigListenerUnsubscribeGeneral((IRSConfigListener*)self);
+		ConfigListenerUnsubscribeConverter((IRSConfigListener*)self);
+	}
+
+	internal unsafe static void OnTrackRenamed(ConverterTrackCollectionNative* self, ATL.w* strOldMediaPath, ATL.w* strNewMediaPath)
+	{
+	}
+
+	internal unsafe static void OnFileAdditionStarted(ConverterTrackCollectionNative* self, [MarshalAs(UnmanagedType.U1)] bool silent)
+	{
+		// The collection handle is 4 bytes in and the file-addition progress handle 8 bytes in.
+		Converter.ConverterTrackCollection collection = (Converter.ConverterTrackCollection)GetTrackCollection((dr*)((nint)self + 4));
+		collection.raise_FileAdditionStarted((Converter.ConverterFileAdditionProgress)GetFileAdditionProgress((dy*)((nint)self + 8)), silent);
+	}
+
+	internal unsafe static void OnFileAdditionFinished(ConverterTrackCollectionNative* self)
+	{
+		Converter.ConverterTrackCollection collection = GetTrackCollection((dr*)((nint)self + 4));
+		collection.raise_FileAdditionFinished();
+	}
+
+	internal unsafe static void OnTrackAdded(ConverterTrackCollectionNative* self, ATL.w* strMediaPath, [MarshalAs(UnmanagedType.U1)] bool hasVideo, [MarshalAs(UnmanagedType.U1)] bool isProtected, [MarshalAs(UnmanagedType.U1)] bool isAudioBook, [MarshalAs(UnmanagedType.U1)] bool isFittedForPerfectAudio)
+	{
+		TormeraItems.ConverterTrack item = null;
+		item = new TormeraItems.ConverterTrack(new string(StringGetChars((ATL.ad*)strMediaPath)), hasVideo, isProtected, isAudioBook, isFittedForPerfectAudio);
+		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackAdded(item);
+	}
+
+	internal unsafe static void OnTrackRemoved(ConverterTrackCollectionNative* self, ATL.w* strMediaPath)
+	{
+		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackRemoved(new string(StringGetChars((ATL.ad*)strMediaPath)));
+	}
+
+	internal unsafe static void OnAllTracksRemoved(ConverterTrackCollectionNative* self)
+	{
+		GetTrackCollection((dr*)((nint)self + 4)).raise_AllTracksRemoved();
+	}
+
+	internal unsafe static void OnTrackProcessingStateChanged(ConverterTrackCollectionNative* self, ATL.w* strMediaPath, CMedia.ProcessingState processingState)
+	{
+		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackProcessingStateChanged(new string(StringGetChars((ATL.ad*)strMediaPath)), aoi(self, processingState));
+	}
+
+	internal unsafe static void OnAllTracksProcessingStateReset(ConverterTrackCollectionNative* self)
+	{
+		GetTrackCollection((dr*)((nint)self + 4)).raise_AllTracksProcessingStateReset();
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Converter.ConverterFileAdditionProgress GetFileAdditionProgress(dy* self)
+	{
+		Converter.ConverterFileAdditionProgress result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		result = (Converter.ConverterFileAdditionProgress)gCHandle.Target;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static dy* SetFileAdditionProgress(dy* self, Converter.ConverterFileAdditionProgress value)
+	{
+		dy* result;
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		result = self;
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static void FreeFileAdditionProgressHandle(dy* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal unsafe static dy* AllocFileAdditionProgressHandle(dy* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	internal unsafe static void OnPreviewData(ConverterTrackConversionPreviewNative* self, byte* pData, uint dwLen)
+	{
+	}
+
+	internal unsafe static void OnPreviewStreamEvent(ConverterTrackConversionPreviewNative* self, IAudioStreamGrabber.eEvent streamEvent)
+	{
+	}
+
+	internal unsafe static void SubscribePreview(ConverterTrackConversionPreviewNative* self)
+	{
+		ProgressReporterSetPreview(GetConversionProgressReporter(), (ITrackRecordingPreview*)self);
+	}
+
+	internal unsafe static void UnsubscribePreview(ConverterTrackConversionPreviewNative* self)
+	{
+		// Passing null clears the reporter's preview target.
+		ITrackRecordingPreview* pListener = null;
+		ProgressReporterSetPreview(GetConversionProgressReporter(), pListener);
+	}
+
+	internal unsafe static void OnTrackPreviewEnd(ConverterTrackConversionPreviewNative* self, [MarshalAs(UnmanagedType.U1)] bool wasCancelled, [MarshalAs(UnmanagedType.U1)] bool isRecordedFileCorrupt, [MarshalAs(UnmanagedType.U1)] bool isProtected)
+	{
+		GetTrackConversionPreview((dp*)((nint)self + 8)).raise_TrackPreviewEnd(wasCancelled, isRecordedFileCorrupt, isProtected);
+	}
+
+	internal unsafe static void OnVideoCaptureStatusUpdate(ConverterTrackConversionPreviewNative* self, CVideoCaptureStatus* videoCaptureStatus)
+	{
+		// Self points 4 bytes into the preview object for this callback, so it is moved back
+		// before the fields are read.
+		GetTrackConversionPreview((dp*)((nint)self - 4 + 8)).raise_TrackPreviewVideoCaptureStatusUpdate(ToManagedVideoCaptureStatus((ConverterTrackConversionPreviewNative*)((nint)self - 4), videoCaptureStatus));
+	}
+
+	/// <summary>
+	/// Field offsets follow the native status layout; the bytes from 88 to 119 are not read.
+	/// </summary>
+	internal unsafe static ManagedInterfaces.VideoCaptureStatus ToManagedVideoCaptureStatus(ConverterTrackConversionPreviewNative* self, CVideoCaptureStatus* nativeStatus)
+	{
+		ManagedInterfaces.VideoCaptureStatus status = null;
+		status = new ManagedInterfaces.VideoCaptureStatus();
+		status.timeStampMSec = *(double*)nativeStatus;
+		status.videoFrameDurationSec = *(double*)((nint)nativeStatus + 8);
+		status.capturedVideoFrames_byCapturer = *(int*)((nint)nativeStatus + 16);
+		status.missedVideoFrames_byCapturer = *(int*)((nint)nativeStatus + 20);
+		status.insertedVideoFrames_byCapturer = *(int*)((nint)nativeStatus + 24);
+		status.droppedVideoFrames_byCapturer = *(int*)((nint)nativeStatus + 28);
+		status.reconstructedVideoFrames_byCapturer = *(int*)((nint)nativeStatus + 32);
+		status.reconstructedVideoFrameDurationMSec = *(double*)((nint)nativeStatus + 40);
+		status.overallCapturedVideoFrameRate_byCapturer = *(double*)((nint)nativeStatus + 48);
+		status.currentCapturedVideoFrameRate_byCapturer = *(double*)((nint)nativeStatus + 56);
+		status.lastCapturedVideoFrameTimeStampMSec_byCapturer = *(double*)((nint)nativeStatus + 64);
+		status.allVideoBuffers = *(int*)((nint)nativeStatus + 72);
+		status.freeVideoBuffers = *(int*)((nint)nativeStatus + 76);
+		status.videoBufferOverflowCount = *(int*)((nint)nativeStatus + 80);
+		status.droppedVideoFrames_byVideoBufferOverflow = *(int*)((nint)nativeStatus + 84);
+		status.currentQuality = *(double*)((nint)nativeStatus + 120);
+		status.totalQuality = *(double*)((nint)nativeStatus + 128);
+		status.droppedVideoFrames_byEncoder = *(int*)((nint)nativeStatus + 136);
+		status.insertedVideoFrames_byEncoder = *(int*)((nint)nativeStatus + 140);
+		status.overallDroppedAndInsertedVideoFrameSec_byEncoder = *(double*)((nint)nativeStatus + 144);
+		status.currentDroppedAndInsertedVideoFrameRate_byEncoder = *(double*)((nint)nativeStatus + 152);
+		ManagedInterfaces.VideoCaptureStatus result = status;
+		return result;
+	}
+
+	internal unsafe static void SubscribeTrackProgress(ConverterTrackConversionProgressNative* self)
+	{
+		ProgressReporterAddTrackListener(GetConversionProgressReporter(), (ITrackConversionProgressListener*)self);
+	}
+
+	internal unsafe static void UnsubscribeTrackProgress(ConverterTrackConversionProgressNative* self)
+	{
+		ProgressReporterRemoveTrackListener(GetConversionProgressReporter(), (ITrackConversionProgressListener*)self);
+	}
+
+	internal unsafe static void OnTrackConversionStarted(ConverterTrackConversionProgressNative* self, ATL.w* trackFilePath, [MarshalAs(UnmanagedType.U1)] bool originalIsProtected, [MarshalAs(UnmanagedType.U1)] bool originalHasVideo, PLAYER_PROXY player)
+	{
+		// The incoming path string is destroyed here and nothing is raised for this event.
+		StringDestroy(trackFilePath);
+	}
+
+	internal unsafe static void SubscribeVcdw(ConverterVcdwNative* self)
+	{
+		VcdwManagerAddListener(GetVcdwManager(), (IVcdwEventListener*)self);
+	}
+
+	internal unsafe static void UnsubscribeVcdw(ConverterVcdwNative* self)
+	{
+		VcdwManagerRemoveListener(GetVcdwManager(), (IVcdwEventListener*)self);
+	}
+
+	/// <summary>
+	/// VCD listener callbacks always return true after raising the managed event.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdSessionStarted(ConverterVcdwNative* self, int vcdSessionId)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdSessionStarted(vcdSessionId);
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdSessionEnded(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdSessionEnded();
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdFilesAdded(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdFilesAdded();
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdBurningStarted(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdBurningStarted();
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdBurningEnded(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdBurningEnded();
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdRippingStarted(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdRippingStarted();
+		bool result = true;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool OnVcdRippingEnded(ConverterVcdwNative* self)
+	{
+		GetVcdw((dn*)((nint)self + 4)).raise_VcdRippingEnded();
+		bool result = true;
+		return result;
+	}
+
+	internal unsafe static void RegisterExitHandler()
+	{
+		delegate*<void> exitHandler = &art;
+		_atexit_m(exitHandler);
+	}
+
+	/// <summary>
+	/// Keys arrive as native strings and are copied into managed strings before the shared config
+	/// is accessed.
+	/// </summary>
+	internal unsafe static void ConfigSet(ATL.w* key, int value)
+	{
+		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.ad*)key)), value);
+	}
+
+	internal unsafe static void ConfigSet(ATL.w* key, [MarshalAs(UnmanagedType.U1)] bool value)
+	{
+		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.ad*)key)), value);
+	}
+
+	internal unsafe static int ConfigGetInt(ATL.w* key)
+	{
+		int result = BelsaTra.BaseServicesNet.Config.Instance.GetInt(new string(StringGetChars((ATL.ad*)key)));
+		return result;
+	}
+
+	internal unsafe static double ConfigGetDouble(ATL.w* key)
+	{
+		double result = BelsaTra.BaseServicesNet.Config.Instance.GetDouble(new string(StringGetChars((ATL.ad*)key)));
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool ConfigIs(ATL.w* key)
+	{
+		bool result = BelsaTra.BaseServicesNet.Config.Instance.Is(new string(StringGetChars((ATL.ad*)key)));
+		return result;
+	}
+
+	/// <summary>
+	/// The module flag is written before the instance handle; destruction uses that flag to decide
+	/// whether to send the matching detach call.
+	/// </summary>
+	internal unsafe static PostDllMain* PostDllMainConstruct(PostDllMain* self)
+	{
+		*(int*)self = 0;
+		*(int*)self = AfxIsModuleDll();
+		HINSTANCE__* instance = AfxGetInstanceHandleHelper();
+		*(int*)((nint)self + 4) = (int)instance;
+		if (*(int*)self != 0)
+		{
+			// Reason 1 is the attach notification; the destructor sends reason 0 to balance it.
+			InternalDllMain(instance, 1u, null);
+		}
+		return self;
+	}
+
+	internal unsafe static void PostDllMainDestroy(PostDllMain* self)
+	{
+		// Detach is sent only when attach was sent, using the instance handle saved at
+		// construction.
+		if (*(int*)self != 0)
+		{
+			InternalDllMain((HINSTANCE__*)(*(int*)((nint)self + 4)), 0u, null);
+		}
+	}
+
+	internal unsafe static PostRawDllMain* PostRawDllMainConstruct(PostRawDllMain* self)
+	{
+		RawDllMain(null, 1u, null);
+		return self;
+	}
+
+	/// <summary>
+	/// The raw entry point gets attach now and detach at exit through the registered handler.
+	/// </summary>
+	internal unsafe static void InitRawDllMain()
+	{
+		RawDllMain(null, 1u, null);
+		delegate*<void> exitHandler = &ExitRawDllMain;
+		_atexit_m(exitHandler);
+	}
+
+	internal unsafe static void ExitRawDllMain()
+	{
+		RawDllMain(null, 0u, null);
+	}
+
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
+	{
+		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage)
+	{
+		throw new b.ModuleLoadException(errorMessage);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
+	{
+		throw new b.ModuleLoadException(errorMessage, innerException);
+	}
+
+	internal static void RegisterModuleUninitializer(EventHandler handler)
+	{
+		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static Guid ToManagedGuid(_GUID* guid)
+	{
+		// Copies the GUID field by field: a 32-bit value, two 16-bit values, then eight single
+		// bytes, matching the 16-byte native layout.
+		Guid result = new Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool __scrt_is_safe_for_managed_code()
+	{
+		// Managed code may run only once the native startup reason is past the first two phases,
+		// that is, a value above 1.
+		return __scrt_native_dllmain_reason > 1u;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static int KeepAliveCallback(void* cookie)
+	{
+		// This callback has no effect apart from keeping the call from being optimized away; it
+		// always returns 0.
+		GC.KeepAlive(int.MaxValue);
+		return 0;
+	}
+
+	[SecuritySafeCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool NeedsNativeInitialization()
+	{
+		// Native setup is needed if the first check holds and the module is not yet marked, or if
+		// the second check holds, its flag is clear and native startup has not begun.
+		return ((baj() && !afv) || (bak() && !agc && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started)) ? true : false;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool IsNativeInitialized()
+	{
+		return aft;
+	}
+
+	internal static void ResetInitialized()
+	{
+		initialized = 0;
+	}
+
+	internal static void ResetUninitialized()
+	{
+		uninitialized = 0;
+	}
+
+	internal static void ResetIsDefaultDomain()
+	{
+		isDefaultDomain = false;
+	}
+
+	internal static void ResetPerAppDomainProgress()
+	{
+		perAppDomainProgress = 0;
+	}
+
+	internal static void ResetPerProcessProgress()
+	{
+		perProcessProgress = 0;
+	}
+
+	internal static void ResetVtablesProgress()
+	{
+		vtablesProgress = 0;
+	}
+
+	internal static void ResetNativeProgress()
+	{
+		nativeProgress = 0;
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static void InitializeDefaultAppDomain(b.LanguageSupport* self)
+	{
+		// This message is set first so a failure during default domain setup reports this specific
+		// text.
+		SetMessageString((gx*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		ban();
+	}
+
+	[SecurityCritical]
+	internal static void AppExitCallback()
+	{
+		_app_exit_callback();
+	}
+
+	[SecurityCritical]
+	internal unsafe static int DefaultDomainExitCallback(void* cookie)
+	{
+		// Shutdown order: run the exit callbacks, then tear down the native runtime only if it was
+		// started here, and reset the start state so a later start can run again.
+		_exit_callback();
+		afv = false;
+		if (afz)
+		{
+			_cexit();
+			__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_not_started;
+			afz = false;
+		}
+		agc = false;
+		return 0;
+	}
+
+	[SecurityCritical]
+	[PrePrepareMethod]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	internal static void DomainUnload(object A_0, EventArgs A_1)
+	{
+		// The exchange makes sure unload cleanup runs at most once, even if several unload
+		// notifications arrive.
+		if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
+		{
+			// Only the domain that brings the shared count to zero runs the final process-level
+			// cleanup.
+			bool lastDomain = Interlocked.Decrement(ref afw) == 0;
+			AppExitCallback();
+			if (lastDomain)
+			{
+				bbe();
+			}
+		}
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	internal unsafe static void Cleanup(b.LanguageSupport* self, Exception innerException)
+	{
+		try
+		{
+			// Undoes the count increment made during initialization, then runs the same exit
+			// sequence as a domain unload.
+			bool lastDomain = Interlocked.Decrement(ref afw) == 0;
+			AppExitCallback();
+			if (lastDomain)
+			{
+				bbe();
+			}
+		}
+		catch (RuntimeWrappedException)
+		{
+			ThrowNestedModuleLoadException(innerException, null);
+		}
+		catch (Exception nestedException)
+		{
+			ThrowNestedModuleLoadException(innerException, nestedException);
+		}
+	}
+
+	[SecurityCritical]
+	internal unsafe static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* self)
+	{
+		AllocMessageHandle((gx*)self);
+		return self;
+	}
+
+	[SecurityCritical]
+	internal unsafe static void LanguageSupportDestroy(b.LanguageSupport* self)
+	{
+		FreeMessageHandle((gx*)self);
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	internal unsafe static void LanguageSupportInitialize(b.LanguageSupport* self)
+	{
+		bool countIncremented = false;
+		RuntimeHelpers.PrepareConstrainedRegions();
+		try
+		{
+			SetMessageString((gx*)self, "The C++ module failed to load.\n");
+			// The increment sits in a finally block of a constrained region so it cannot be
+			// interrupted halfway; the flag then records whether cleanup must undo it.
+			RuntimeHelpers.PrepareConstrainedRegions();
+			try
+			{
+			}
+			finally
+			{
+				Interlocked.Increment(ref afw);
+				countIncremented = true;
+			}
+			bbb(self);
+		}
+		catch (RuntimeWrappedException)
+		{
+			// Cleanup is run only when the count was actually raised, so a failure before the
+			// increment does not lower the count.
+			if (countIncremented)
+			{
+				Cleanup(self, null);
+			}
+			// The message text set before the failing step is what the module load exception
+			// reports.
+			ThrowModuleLoadException(GetMessageString((gx*)self), null);
+		}
+		catch (Exception e)
+		{
+			if (countIncremented)
+			{
+				Cleanup(self, e);
+			}
+			ThrowModuleLoadException(GetMessageString((gx*)self), e);
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal unsafe static string GetMessageString(gx* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		return (string)gCHandle.Target;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static gx* SetMessageString(gx* self, string value)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Target = (object)value;
+		return self;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void FreeMessageHandle(gx* self)
+	{
+		nint address = new IntPtr(*(int*)self);
+		GCHandle gCHandle = (GCHandle)address;
+		gCHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal unsafe static gx* AllocMessageHandle(gx* self)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static ValueType GetLockHandle()
+	{
+		ValueType result;
+		if (lockHandle != null)
+		{
+			IntPtr value = new IntPtr(lockHandle);
+			result = (ValueType)GCHandle.FromIntPtr(value);
+		}
+		else
+		{
+			result = null;
+		}
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static void SetLockObject(object value)
+	{
+		// The old handle value is cleared before the new object is stored.
+		lockHandle = null;
+		bbr(value);
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool IsLockInitialized()
+	{
+		return (bbs() != null) ? true : false;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void AddLockRef()
+	{
+		// The lock object is created lazily on the first reference, and the count restarts from
+		// zero with it.
+		if (!IsLockInitialized())
+		{
+			SetLockObject(new object());
+			lockRefCount = 0;
+		}
+		lockRefCount++;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void RemoveLockRef()
+	{
+		// The lock is released when the last reference is dropped; calls must stay balanced with
+		// AddLockRef.
+		lockRefCount--;
+		if (lockRefCount == 0)
+		{
+			bbt();
+		}
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void EnterLock()
+	{
+		Monitor.Enter(bbs());
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void ExitLock()
+	{
+		Monitor.Exit(bbs());
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool TryEnterLock()
+	{
+		// Returns false without entering when no lock exists, so callers must check the result
+		// before assuming they hold it.
+		bool result = false;
+		if (IsLockInitialized())
+		{
+			EnterLock();
+			result = true;
+		}
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool TryExitLock()
+	{
+		bool result = false;
+		if (IsLockInitialized())
+		{
+			ExitLock();
+			result = true;
+		}
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool InitializeLock()
+	{
+		AddLockRef();
+		return IsLockInitialized();
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void FinalizeLock()
+	{
+		RemoveLockRef();
+	}
+
+	[SecurityCritical]
+	internal unsafe static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
+	{
+		bool lockExpected = true;
+		delegate*<void> registered = null;
+		// A null function is refused before the lock is taken.
+		if (func == null)
+		{
+			return -1;
+		}
+		if (TryEnterLock() == lockExpected)
+		{
+			try
+			{
+				try
+				{
+					delegate*<void>* begin = (delegate*<void>*)DecodePointer(*__ponexitbegin_e);
+					delegate*<void>* end = (delegate*<void>*)DecodePointer(*__ponexitend_e);
+					int usedBytes = (int)((nint)end - (nint)begin);
+					// The list is grown once the used slots reach capacity minus one, so one free
+					// slot always remains for the new entry.
+					if (*__pexit_list_size - 1u < ((uint)usedBytes >> 2))
+					{
+						try
+						{
+							uint currentBytes = *__pexit_list_size * 4u;
+							uint growBytes;
+							// Growth doubles the byte size up to a step of 2048 bytes; for example
+							// 32 entries (128 bytes) grow to 256 bytes, then 512, and so on.
+							if (currentBytes < 2048u)
+							{
+								growBytes = currentBytes;
+							}
+							else
+							{
+								growBytes = 2048u;
+							}
+							IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(currentBytes + growBytes)));
+							end = (delegate*<void>*)((nint)newBlock.ToPointer() + usedBytes);
+							begin = (delegate*<void>*)newBlock.ToPointer();
+							uint listSize = *__pexit_list_size;
+							uint growEntries;
+							// The entry count grows by the same amount in entries, capped at 512,
+							// so the stored size stays in step with the reallocated bytes.
+							if (512u < listSize)
+							{
+								growEntries = 512u;
+							}
+							else
+							{
+								growEntries = listSize;
+							}
+							*__pexit_list_size = listSize + growEntries;
+						}
+						catch (OutOfMemoryException)
+						{
+							IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4u + 8u)));
+							// The end pointer is rebased by its offset from the old start, since
+							// the block may have moved.
+							end = (delegate*<void>*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);
+							begin = (delegate*<void>*)newBlock.ToPointer();
+							*__pexit_list_size = *__pexit_list_size + 4u;
+						}
+					}
+					*end = func;
+					end = (delegate*<void>*)((nint)end + 4);
+					registered = func;
+					*__ponexitbegin_e = (delegate*<void>*)EncodePointer(begin);
+					*__ponexitend_e = (delegate*<void>*)EncodePointer(end);
+				}
+				catch (OutOfMemoryException)
+				{
+				}
+			}
+			finally
+			{
+				TryExitLock();
+			}
+			// Success is reported only when the function was actually stored; an out-of-memory
+			// failure leaves the list unchanged and returns -1.
+			if (registered != null)
+			{
+				return 0;
+			}
+		}
+		return -1;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static int _initatexit_m()
+	{
+		bool lockExpected = true;
+		int result = 0;
+		if (InitializeLock() == lockExpected)
+		{
+			// The exit list starts with 128 bytes, which holds 32 four-byte entries; that is why
+			// the size field is set to 32.
+			IntPtr block = Marshal.AllocHGlobal(128);
+			agm = (delegate*<void>*)EncodePointer(block.ToPointer());
+			agq = agm;
+			agn = 32u;
+			result = 1;
+		}
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal unsafe static int _initatexit_app_domain()
+	{
+		bool lockExpected = true;
+		if (InitializeLock() == lockExpected)
+		{
+			// Same initial 32-entry list as the process-wide list, kept separately for this
+			// application domain.
+			IntPtr block = Marshal.AllocHGlobal(128);
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(block.ToPointer());
+			__onexitend_app_domain = __onexitbegin_app_domain;
+			__exit_list_size_app_domain = 32u;
+		}
+		// Returns 1 even when the lock could not be initialized, unlike the process-wide variant
+		// which returns 0 in that case.
+		return 1;
+	}
+
+	[DebuggerStepThrough]
+	internal static ModuleHandle GetThisModuleHandle()
+	{
+		return typeof(b.ThisModule).Module.ModuleHandle;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal unsafe static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
+	{
+		ModuleHandle moduleHandle = GetThisModuleHandle();
+		// The function-pointer value is used as a metadata token inside this module, not as a code
+		// address.
+		RuntimeMethodHandle runtimeMethodHandle = moduleHandle.ResolveMethodHandle((int)methodToken);
+		IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
+		return (delegate*<void*>)functionPointer.ToPointer();
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool ShouldReportCrash()
+	{
+		bool result;
+		int status = bcf(new string(aha), new string(ahc), 0);
+		int isZero;
+		if (status == 0)
+		{
+			isZero = 1;
+		}
+		else
+		{
+			isZero = 0;
+		}
+		result = isZero != 0;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool IsCrashHandlingEnabled()
+	{
+		bool result;
+		int status = bcf(new string(aha), new string(ahb), 0);
+		int isZero;
+		if (status == 0)
+		{
+			isZero = 1;
+		}
+		else
+		{
+			isZero = 0;
+		}
+		result = isZero != 0;
+		return result;
+	}
+
+	/// <summary>
+	/// Returns 1 only after the crash has been reported and the process terminated; otherwise 0
+	/// lets other handlers look at the exception.
+	/// </summary>
+	internal unsafe static int CrashExceptionFilter(uint exceptionCode, _EXCEPTION_POINTERS* pep)
+	{
+		int result;
+		if (!IsCrashHandlingEnabled())
+		{
+			result = 0;
+		}
+		else if (ShouldReportCrash())
+		{
+			crExceptionFilter(exceptionCode, pep);
+			// The process is ended right after the report, so nothing after the filter runs on
+			// this path.
+			TerminateProcess(GetCurrentProcess(), 1u);
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+}
