@@ -1,0 +1,288 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
+
+// Module1's own start-up and exit state, containers, and feature and state conversion.
+internal partial class Module1
+{
+	// Per-process start-up done.
+	internal static bool afv;
+
+	// Domains that have started the module.
+	internal static int afw;
+
+	// The native side was started here and needs the C runtime's exit.
+	internal static bool afz;
+
+	internal static bool aft;
+
+	// The native side was started from the module start.
+	internal static bool agc;
+
+	// The process exit list: begin and end, both encoded, and its size in entries.
+	[FixedAddressValueType]
+	internal static unsafe void** agm;
+
+	[FixedAddressValueType]
+	internal static unsafe void** agq;
+
+	[FixedAddressValueType]
+	internal static uint agn;
+
+	// The crash reporter's hidden section and entry names.
+	internal static unsafe char* aha;
+
+	internal static unsafe char* ahb;
+
+	internal static unsafe char* ahc;
+
+	internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+
+	// No DllMain call is in progress.
+	internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
+
+	// The module's PostDllMain global.
+	internal static unsafe PostDllMain* postDllMain;
+
+	unsafe static Module1()
+	{
+		b.LanguageSupport languageSupport;
+		LanguageSupportConstruct(&languageSupport);
+		try
+		{
+			LanguageSupportInitialize(&languageSupport);
+		}
+		finally
+		{
+			LanguageSupportDestroy(&languageSupport);
+		}
+	}
+
+	internal unsafe static void bbb(b.LanguageSupport* self)
+	{
+		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
+		if (isDefaultDomain)
+		{
+			InitializeDefaultAppDomain(self);
+		}
+		SetMessageString((gx*)self, "The C++ module failed to load during native initialization.\n");
+		nativeProgress = b.Progress.Started;
+		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initializing;
+		postDllMain = PostDllMainConstruct((PostDllMain*)OperatorNew((uint)sizeof(PostDllMain)));
+		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initialized;
+		aft = true;
+		afz = true;
+		agc = true;
+		nativeProgress = b.Progress.Finished;
+		SetMessageString((gx*)self, "The C++ module failed to load during process initialization.\n");
+		perProcessProgress = b.Progress.Started;
+		_initatexit_m();
+		// The raw DllMain's detach goes on the process exit list, so it is attached once the list exists.
+		InitRawDllMain();
+		RegisterExitHandler();
+		afv = true;
+		perProcessProgress = b.Progress.Finished;
+		SetMessageString((gx*)self, "The C++ module failed to load during appdomain initialization.\n");
+		perAppDomainProgress = b.Progress.Started;
+		_initatexit_app_domain();
+		perAppDomainProgress = b.Progress.Finished;
+		SetMessageString((gx*)self, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(DomainUnload);
+		initialized = 1;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool baj()
+	{
+		// The module has per-process start-up work: the exit list and its handlers.
+		return true;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool bak()
+	{
+		// The module has native start-up work: its DllMain bridges.
+		return true;
+	}
+
+	// This process hosts the module in its default domain alone, so the default domain's
+	// callbacks run in place.
+	internal unsafe static void ban()
+	{
+		KeepAliveCallback(null);
+	}
+
+	internal unsafe static void bbe()
+	{
+		DefaultDomainExitCallback(null);
+	}
+
+	internal unsafe static void art()
+	{
+		PostDllMainDestroy(postDllMain);
+		OperatorDelete(postDllMain);
+		postDllMain = null;
+	}
+
+	internal unsafe static int _atexit_m(delegate*<void> func)
+	{
+		fixed (uint* size = &agn)
+		fixed (void*** end = &agq)
+		fixed (void*** begin = &agm)
+		{
+			return _atexit_helper(func, size, end, begin);
+		}
+	}
+
+	internal unsafe static void _exit_callback()
+	{
+		RunExitList(ref agn, ref agm, ref agq);
+		FinalizeLock();
+	}
+
+	internal unsafe static void _app_exit_callback()
+	{
+		RunExitList(ref __exit_list_size_app_domain, ref __onexitbegin_app_domain, ref __onexitend_app_domain);
+		FinalizeLock();
+	}
+
+	// Runs an exit list newest first, then frees it.
+	private unsafe static void RunExitList(ref uint size, ref void** begin, ref void** end)
+	{
+		if (size != 0u)
+		{
+			void** first = (void**)DecodePointer(begin);
+			void** current = (void**)DecodePointer(end);
+			while (current > first)
+			{
+				current--;
+				((delegate*<void>)(*current))();
+			}
+			Marshal.FreeHGlobal((IntPtr)first);
+			begin = (void**)EncodePointer(null);
+			end = begin;
+			size = 0u;
+		}
+	}
+
+	internal unsafe static void bbr(object value)
+	{
+		lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+	}
+
+	internal static object bbs()
+	{
+		ValueType handle = GetLockHandle();
+		return (handle != null) ? ((GCHandle)handle).Target : null;
+	}
+
+	internal unsafe static void bbt()
+	{
+		if (lockHandle != null)
+		{
+			GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
+			lockHandle = null;
+		}
+	}
+
+	// The integer setting entry under section, in the user's settings.
+	internal static int bcf(string section, string entry, int defaultValue)
+	{
+		object value = Registry.CurrentUser.OpenSubKey(section)?.GetValue(entry);
+		return (value is int setting) ? setting : defaultValue;
+	}
+
+	internal static ManagedInterfaces.eTormeraFeatures convertEnumValue(ConvertFeature_eTormeraFeatures feature)
+	{
+		switch (feature)
+		{
+		case ConvertFeature_eTormeraFeatures.TF_CONVERT_AUDIO:
+			return ManagedInterfaces.eTormeraFeatures.ConvertAudio;
+		case ConvertFeature_eTormeraFeatures.TF_CONVERT_VIDEO:
+			return ManagedInterfaces.eTormeraFeatures.ConvertVideo;
+		case ConvertFeature_eTormeraFeatures.TF_BURN_VCD:
+			return ManagedInterfaces.eTormeraFeatures.BurnVcd;
+		default:
+			throw new ArgumentOutOfRangeException(nameof(feature));
+		}
+	}
+
+	internal unsafe static TormeraItems.ManagedTormeraItemState aoi(ConverterTrackCollectionNative* self, CMedia.ProcessingState processingState)
+	{
+		switch (processingState)
+		{
+		case CMedia.ProcessingState.PS_NOT_PROCESSED:
+			return new TormeraItems.ManagedTormeraItemState(TormeraItems.ItemState.NotProcessed);
+		case CMedia.ProcessingState.PS_PROCESSING:
+			return new TormeraItems.ManagedTormeraItemState(TormeraItems.ItemState.Processing);
+		case CMedia.ProcessingState.PS_CONVERTED:
+			return new TormeraItems.ManagedTormeraItemState(TormeraItems.ItemState.Converted);
+		case CMedia.ProcessingState.PS_FAILED:
+			return new TormeraItems.ManagedTormeraItemState(TormeraItems.ItemState.Failed);
+		case CMedia.ProcessingState.PS_STOPPED:
+			return new TormeraItems.ManagedTormeraItemState(TormeraItems.ItemState.Stopped);
+		default:
+			throw new ArgumentOutOfRangeException(nameof(processingState));
+		}
+	}
+
+	/// <summary>
+	/// CArray SetSize for CUniqueTormeraId: data at 4, size at 8, capacity at 12, grow-by at 16.
+	/// A negative grow-by keeps the current one.
+	/// </summary>
+	internal unsafe static void ane(ag* self, int newSize, int growBy)
+	{
+		if (growBy >= 0)
+		{
+			*(int*)((nint)self + 16) = growBy;
+		}
+		int size = *(int*)((nint)self + 8);
+		int* data = (int*)(*(int*)((nint)self + 4));
+		for (int i = newSize; i < size; i++)
+		{
+			StringDestroy((ATL.w*)(data + i));
+		}
+		if (newSize == 0)
+		{
+			OperatorDelete(data);
+			*(int*)((nint)self + 4) = 0;
+			*(int*)((nint)self + 12) = 0;
+		}
+		else if (newSize > *(int*)((nint)self + 12))
+		{
+			// Without a grow-by the capacity grows by an eighth, from 4 to 1024 slots.
+			int step = *(int*)((nint)self + 16);
+			if (step == 0)
+			{
+				step = Math.Min(1024, Math.Max(4, size / 8));
+			}
+			int capacity = Math.Max(newSize, *(int*)((nint)self + 12) + step);
+			int* moved = (int*)OperatorNew((uint)capacity * 4u);
+			for (int i = 0; i < size; i++)
+			{
+				moved[i] = data[i];
+			}
+			OperatorDelete(data);
+			*(int*)((nint)self + 4) = (int)moved;
+			*(int*)((nint)self + 12) = capacity;
+			data = moved;
+		}
+		for (int i = size; i < newSize; i++)
+		{
+			data[i] = 0;
+		}
+		*(int*)((nint)self + 8) = newSize;
+	}
+
+	internal unsafe static void ajh(void* block, uint count, uint size)
+	{
+		// Blocks of 4096 bytes or more were aligned by AllocateElements, with the raw pointer 4
+		// bytes below.
+		if (count * size >= 4096u)
+		{
+			block = (void*)(*(int*)((nint)block - 4));
+		}
+		OperatorDelete(block);
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+
+// This module's C++/CLI support: start-up state, load failures and the uninitializer.
+namespace b
+{
+	// The handle of the load-failure message.
+	internal struct LanguageSupport
+	{
+		private int message;
+	}
+
+	internal enum Progress
+	{
+		NotStarted,
+		Started,
+		Finished
+	}
+
+	internal class ThisModule
+	{
+	}
+
+	internal class ModuleLoadException : Exception
+	{
+		internal ModuleLoadException(string message) : base(message)
+		{
+		}
+
+		internal ModuleLoadException(string message, Exception innerException) : base(message, innerException)
+		{
+		}
+	}
+
+	internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+	{
+		internal ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException) : base(message, innerException)
+		{
+			NestedException = nestedException;
+		}
+
+		internal Exception NestedException { get; }
+	}
+
+	internal class ModuleUninitializer
+	{
+		internal static readonly ModuleUninitializer _ModuleUninitializer = new ModuleUninitializer();
+
+		private readonly Stack<EventHandler> handlers = new Stack<EventHandler>();
+
+		private ModuleUninitializer()
+		{
+			AppDomain.CurrentDomain.DomainUnload += RunHandlers;
+			AppDomain.CurrentDomain.ProcessExit += RunHandlers;
+		}
+
+		internal void AddHandler(EventHandler handler)
+		{
+			lock (handlers)
+			{
+				handlers.Push(handler);
+			}
+		}
+
+		// Newest first; each handler runs once, whichever of the two events comes first.
+		private void RunHandlers(object sender, EventArgs e)
+		{
+			lock (handlers)
+			{
+				while (handlers.Count != 0)
+				{
+					handlers.Pop()(sender, e);
+				}
+			}
+		}
+	}
+}
