@@ -15,6 +15,7 @@ internal partial class Module1
 	// The native side was started here and needs the C runtime's exit.
 	internal static bool afz;
 
+	// The native side is started.
 	internal static bool aft;
 
 	// The native side was started from the module start.

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
 // This module's C++/CLI support: start-up state, load failures and the uninitializer.
 namespace b
 {
 	// The handle of the load-failure message.
+	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct LanguageSupport
 	{
-		private int message;
 	}
 
 	internal enum Progress

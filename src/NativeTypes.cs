@@ -101,17 +101,17 @@ internal struct _s__ThrowInfo { }
 [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct ag { }
 
 // Fields that hold one 4-byte GCHandle.
-internal struct gx { private int handle; }
-internal struct x { private int handle; }
-internal struct y { private int handle; }
-internal struct z { private int handle; }
-internal struct dn { private int handle; }
-internal struct dp { private int handle; }
-internal struct dq { private int handle; }
-internal struct dr { private int handle; }
-internal struct ds { private int handle; }
-internal struct dt { private int handle; }
-internal struct dy { private int handle; }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gx { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct x { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct y { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct z { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dn { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dp { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dq { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dr { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ds { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dt { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dy { }
 
 internal enum PLAYER_PROXY { }
 internal enum ConvertSession { CS_CONVERT, CS_BURN_VCD }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-	private static readonly long pointerCookie = new Random().Next(1, int.MaxValue) << 4;
+	private static readonly long pointerCookie = new Random().Next(1, int.MaxValue);
 
 	[DllImport("libc", EntryPoint = "_exit")]
 	private static extern void ExitProcessNow(int status);
