@@ -230,10 +230,14 @@ internal partial class Module1
 
 	/// <summary>
 	/// CArray SetSize for CUniqueTormeraId: data at 4, size at 8, capacity at 12, grow-by at 16.
-	/// A negative grow-by keeps the current one.
+	/// A negative grow-by keeps the current one; a negative size is refused.
 	/// </summary>
 	internal unsafe static void ane(ag* self, int newSize, int growBy)
 	{
+		if (newSize < 0)
+		{
+			AfxThrowInvalidArgException();
+		}
 		if (growBy >= 0)
 		{
 			*(int*)((nint)self + 16) = growBy;
@@ -259,7 +263,8 @@ internal partial class Module1
 				step = Math.Min(1024, Math.Max(4, size / 8));
 			}
 			int capacity = Math.Max(newSize, *(int*)((nint)self + 12) + step);
-			int* moved = (int*)OperatorNew((uint)capacity * 4u);
+			// A byte size past 32 bits is refused rather than wrapped to a small block.
+			int* moved = (int*)OperatorNew(checked((uint)capacity * 4u));
 			for (int i = 0; i < size; i++)
 			{
 				moved[i] = data[i];

@@ -1752,7 +1752,8 @@ internal partial class Module1
 					chunk = 536870911u;
 				}
 				uint bytes = chunk * 4u;
-				ArchiveWrite(ar, current, bytes);
+				// Each id is written as its text, since a slot holds only a pointer to it.
+				ArchiveWriteStrings(ar, (ATL.w*)current, chunk);
 				remaining -= chunk;
 				current = (CUniqueTormeraId*)((nint)current + (int)bytes);
 			}
@@ -1775,7 +1776,7 @@ internal partial class Module1
 				uint bytes = chunk * 4u;
 				// A short read throws an archive exception with code 3 instead of leaving partly
 				// filled elements.
-				if (ArchiveRead(ar, current, bytes) != bytes)
+				if (ArchiveReadStrings(ar, (ATL.w*)current, chunk) != chunk)
 				{
 					AfxThrowArchiveException(3, null);
 				}

@@ -1,7 +1,8 @@
 // Stand-in for the MFC and ATL parts that the module calls: CString, CArchive over a Stream,
 // the MFC exceptions, and the DLL entry points, which record each call.
 // A CString slot holds a heap pointer to NUL-terminated UTF-16 text, 0 when empty. A CArchive
-// holds the handle of its Stream at 0 and its mode at 24 (bit 0 set when loading).
+// holds the handle of its Stream at 0 and its mode at 24 (bit 0 set when loading); it stores a
+// CString as its length and characters.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -109,6 +110,45 @@ internal partial class Module1
 			AfxThrowArchiveException(3, null);
 		}
 		return (small == 0xFFFF) ? count : small;
+	}
+
+	// Each CString element is its length, written as a count, then its UTF-16 characters.
+	internal unsafe static void ArchiveWriteStrings(CArchive* p0, ATL.w* p1, uint p2)
+	{
+		for (uint i = 0u; i < p2; i++)
+		{
+			char* text = StringGetChars((ATL.ad*)((nint)p1 + (int)(i * 4u)));
+			uint length = 0u;
+			while (text != null && text[length] != '\0')
+			{
+				length++;
+			}
+			ArchiveWriteCount(p0, length);
+			if (length != 0u)
+			{
+				ArchiveWrite(p0, text, length * 2u);
+			}
+		}
+	}
+
+	// Returns how many elements were read whole; one cut short is left as it was.
+	internal unsafe static uint ArchiveReadStrings(CArchive* p0, ATL.w* p1, uint p2)
+	{
+		for (uint i = 0u; i < p2; i++)
+		{
+			uint length = ArchiveReadCount(p0);
+			char* chars = (char*)OperatorNew((length + 1u) * 2u);
+			if (ArchiveRead(p0, chars, length * 2u) != length * 2u)
+			{
+				OperatorDelete(chars);
+				return i;
+			}
+			ATL.w* slot = (ATL.w*)((nint)p1 + (int)(i * 4u));
+			StringDestroy(slot);
+			StringConstruct(slot, chars);
+			OperatorDelete(chars);
+		}
+		return p2;
 	}
 
 	internal static void AfxThrowInvalidArgException()

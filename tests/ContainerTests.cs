@@ -44,7 +44,10 @@ public unsafe class ContainerTests
 	public void IdsAreStoredThenLoadedThroughAnArchive()
 	{
 		MemoryStream stream = new MemoryStream();
-		Module1.SerializeIds(Ids("x", "y", "z"), Native.Archive(stream, false));
+		ag* stored = Ids("x", "y", "z");
+		Module1.SerializeIds(stored, Native.Archive(stream, false));
+		// The loaded ids outlive the array they were stored from.
+		Module1.ane(stored, 0, -1);
 		stream.Position = 0;
 		ag* loaded = Ids("old");
 
@@ -55,11 +58,13 @@ public unsafe class ContainerTests
 	}
 
 	[Fact]
-	public void AShortReadOfIdsThrows()
+	public void AShortReadOrADamagedCountOfIdsThrows()
 	{
 		MemoryStream stream = new MemoryStream(new byte[] { 3, 0, 1, 2, 3, 4 });
 
 		Assert.Throws<IOException>(() => Module1.SerializeIds(Ids(), Native.Archive(stream, true)));
+		Assert.Throws<ArgumentException>(() => Module1.SerializeIds(Ids("a"), Native.Archive(new MemoryStream(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }), true)));
+		Assert.Throws<OverflowException>(() => Module1.SerializeIds(Ids("a"), Native.Archive(new MemoryStream(new byte[] { 0xFF, 0xFF, 0, 0, 0, 0x40 }), true)));
 	}
 
 	[Fact]
