@@ -16,8 +16,8 @@ internal static unsafe class Program
 		ConverterBusinessLogic logic = new ConverterBusinessLogic((ITormeraManager*)Module1.OperatorNew(4u), (IConverterFeatures*)features, null);
 		logic.SessionBegin += (id, isVcd) => Console.WriteLine($"Session {id} began (VCD: {isVcd})");
 		logic.SessionProgressInit += (tracks, hasDuration, duration, hasProtected) => Console.WriteLine($"Progress: {tracks} track(s), {duration} s in all, protected tracks: {hasProtected}");
-		logic.SessionProgressUpdateDuration += (all, recorded, left, speed) => Console.WriteLine($"Recorded {recorded} of {all} s, {left} s left at {speed}x");
-		logic.SessionProgressUpdateCaptureSpeed += speed => Console.WriteLine($"Capture speed {speed}x");
+		logic.SessionProgressUpdateDuration += (all, recorded, left, speed) => Console.WriteLine($"Recorded {recorded} of {all} s, {left} s left at speed {speed}");
+		logic.SessionProgressUpdateCaptureSpeed += speed => Console.WriteLine($"Capture speed {speed}");
 		logic.SessionProgressUpdateTracksCount += (recorded, skipped, inProgress, corrupt) => Console.WriteLine($"Tracks: {recorded} recorded, {skipped} skipped, {inProgress} in progress, {corrupt} corrupt");
 		logic.SessionStatusTextUpdate += text => Console.WriteLine($"Status: {text}");
 		ConverterTrackCollection tracks = logic.GetTrackCollection();
@@ -52,7 +52,7 @@ internal static unsafe class Program
 			Module1.OnSessionStatusTextUpdate(session, text);
 		}
 		ConverterTrackCollectionNative* observer = (ConverterTrackCollectionNative*)Module1.mediaObservers[0];
-		ATL.w* path = (ATL.w*)Module1.OperatorNew(4u);
+		ATL.CStringT* path = (ATL.CStringT*)Module1.OperatorNew(4u);
 		fixed (char* chars = "song.mpg")
 		{
 			Module1.StringConstruct(path, chars);

@@ -21,12 +21,12 @@ namespace Converter
 		internal ConverterBusinessLogic(ITormeraManager* pTormeraManager, IConverterFeatures* pITormeraFeatures, IPostProcessor* pPostProcessor)
 		{
 			*(int*)((nint)native + 28) = (int)Module1.OperatorNew((uint)sizeof(CBatchScheduler));
-			Module1.AllocBusinessLogicHandle((dt*)((nint)native + 56));
-			Module1.AllocServiceConfigHandle((ds*)((nint)native + 60));
-			Module1.AllocTrackCollectionHandle((dr*)((nint)native + 64));
-			Module1.AllocTrackConversionProgressHandle((dq*)((nint)native + 68));
-			Module1.AllocTrackConversionPreviewHandle((dp*)((nint)native + 72));
-			Module1.AllocVcdwHandle((dn*)((nint)native + 76));
+			Module1.AllocBusinessLogicHandle((BusinessLogicHandle*)((nint)native + 56));
+			Module1.AllocServiceConfigHandle((ServiceConfigHandle*)((nint)native + 60));
+			Module1.AllocTrackCollectionHandle((TrackCollectionHandle*)((nint)native + 64));
+			Module1.AllocTrackConversionProgressHandle((TrackConversionProgressHandle*)((nint)native + 68));
+			Module1.AllocTrackConversionPreviewHandle((TrackConversionPreviewHandle*)((nint)native + 72));
+			Module1.AllocVcdwHandle((VcdwHandle*)((nint)native + 76));
 			Module1.SetBusinessLogic(native, this);
 			Module1.InitializeBusinessLogic(native, pTormeraManager, pITormeraFeatures, pPostProcessor);
 		}
@@ -106,12 +106,12 @@ namespace Converter
 			trackConversionPreview.Dispose();
 			vcdw.Dispose();
 			Module1.ProgressReporterRemoveTotalListener(Module1.GetConversionProgressReporter(), (ITotalConversionProgressListener*)((nint)native + 12));
-			Module1.FreeBusinessLogicHandle((dt*)((nint)native + 56));
-			Module1.FreeServiceConfigHandle((ds*)((nint)native + 60));
-			Module1.FreeTrackCollectionHandle((dr*)((nint)native + 64));
-			Module1.FreeTrackConversionProgressHandle((dq*)((nint)native + 68));
-			Module1.FreeTrackConversionPreviewHandle((dp*)((nint)native + 72));
-			Module1.FreeVcdwHandle((dn*)((nint)native + 76));
+			Module1.FreeBusinessLogicHandle((BusinessLogicHandle*)((nint)native + 56));
+			Module1.FreeServiceConfigHandle((ServiceConfigHandle*)((nint)native + 60));
+			Module1.FreeTrackCollectionHandle((TrackCollectionHandle*)((nint)native + 64));
+			Module1.FreeTrackConversionProgressHandle((TrackConversionProgressHandle*)((nint)native + 68));
+			Module1.FreeTrackConversionPreviewHandle((TrackConversionPreviewHandle*)((nint)native + 72));
+			Module1.FreeVcdwHandle((VcdwHandle*)((nint)native + 76));
 			Module1.OperatorDelete((void*)(*(int*)((nint)native + 28)));
 			Module1.OperatorDelete(native);
 		}
@@ -123,7 +123,7 @@ namespace Converter
 
 		internal ConverterServiceConfig()
 		{
-			Module1.SetServiceConfig(Module1.AllocServiceConfigHandle((ds*)((nint)native + 4)), this);
+			Module1.SetServiceConfig(Module1.AllocServiceConfigHandle((ServiceConfigHandle*)((nint)native + 4)), this);
 		}
 
 		internal void Subscribe()
@@ -134,7 +134,7 @@ namespace Converter
 		public void Dispose()
 		{
 			Module1.UnsubscribeServiceConfig(native);
-			Module1.FreeServiceConfigHandle((ds*)((nint)native + 4));
+			Module1.FreeServiceConfigHandle((ServiceConfigHandle*)((nint)native + 4));
 			Module1.OperatorDelete(native);
 		}
 	}
@@ -149,8 +149,8 @@ namespace Converter
 
 		internal ConverterTrackCollection()
 		{
-			Module1.SetTrackCollection(Module1.AllocTrackCollectionHandle((dr*)((nint)native + 4)), this);
-			Module1.SetFileAdditionProgress(Module1.AllocFileAdditionProgressHandle((dy*)((nint)native + 8)), new ConverterFileAdditionProgress());
+			Module1.SetTrackCollection(Module1.AllocTrackCollectionHandle((TrackCollectionHandle*)((nint)native + 4)), this);
+			Module1.SetFileAdditionProgress(Module1.AllocFileAdditionProgressHandle((FileAdditionProgressHandle*)((nint)native + 8)), new ConverterFileAdditionProgress());
 		}
 
 		internal event Action<ConverterFileAdditionProgress, bool> FileAdditionStarted;
@@ -210,8 +210,8 @@ namespace Converter
 		public void Dispose()
 		{
 			Module1.MediaAdministratorRemoveObserver(Module1.mediaAdministrator, (IMediaObserver*)native);
-			Module1.FreeTrackCollectionHandle((dr*)((nint)native + 4));
-			Module1.FreeFileAdditionProgressHandle((dy*)((nint)native + 8));
+			Module1.FreeTrackCollectionHandle((TrackCollectionHandle*)((nint)native + 4));
+			Module1.FreeFileAdditionProgressHandle((FileAdditionProgressHandle*)((nint)native + 8));
 			Module1.OperatorDelete(native);
 		}
 	}
@@ -238,7 +238,7 @@ namespace Converter
 
 		internal ConverterTrackConversionPreview()
 		{
-			Module1.SetTrackConversionPreview(Module1.AllocTrackConversionPreviewHandle((dp*)((nint)native + 8)), this);
+			Module1.SetTrackConversionPreview(Module1.AllocTrackConversionPreviewHandle((TrackConversionPreviewHandle*)((nint)native + 8)), this);
 		}
 
 		internal event Action<bool, bool, bool> TrackPreviewEnd;
@@ -263,7 +263,7 @@ namespace Converter
 		public void Dispose()
 		{
 			Module1.UnsubscribePreview(native);
-			Module1.FreeTrackConversionPreviewHandle((dp*)((nint)native + 8));
+			Module1.FreeTrackConversionPreviewHandle((TrackConversionPreviewHandle*)((nint)native + 8));
 			Module1.OperatorDelete(native);
 		}
 	}
@@ -274,7 +274,7 @@ namespace Converter
 
 		internal ConverterVcdw()
 		{
-			Module1.SetVcdw(Module1.AllocVcdwHandle((dn*)((nint)native + 4)), this);
+			Module1.SetVcdw(Module1.AllocVcdwHandle((VcdwHandle*)((nint)native + 4)), this);
 		}
 
 		internal event Action<int> VcdSessionStarted;
@@ -334,7 +334,7 @@ namespace Converter
 		public void Dispose()
 		{
 			Module1.UnsubscribeVcdw(native);
-			Module1.FreeVcdwHandle((dn*)((nint)native + 4));
+			Module1.FreeVcdwHandle((VcdwHandle*)((nint)native + 4));
 			Module1.OperatorDelete(native);
 		}
 	}

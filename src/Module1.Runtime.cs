@@ -48,7 +48,7 @@ internal partial class Module1
 
 	unsafe static Module1()
 	{
-		b.LanguageSupport languageSupport;
+		CrtImplementationDetails.LanguageSupport languageSupport;
 		LanguageSupportConstruct(&languageSupport);
 		try
 		{
@@ -60,35 +60,35 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void bbb(b.LanguageSupport* self)
+	internal unsafe static void bbb(CrtImplementationDetails.LanguageSupport* self)
 	{
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 		if (isDefaultDomain)
 		{
 			InitializeDefaultAppDomain(self);
 		}
-		SetMessageString((gx*)self, "The C++ module failed to load during native initialization.\n");
-		nativeProgress = b.Progress.Started;
+		SetMessageString((MessageHandle*)self, "The C++ module failed to load during native initialization.\n");
+		nativeProgress = CrtImplementationDetails.Progress.Started;
 		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initializing;
 		postDllMain = PostDllMainConstruct((PostDllMain*)OperatorNew((uint)sizeof(PostDllMain)));
 		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initialized;
 		aft = true;
 		afz = true;
 		agc = true;
-		nativeProgress = b.Progress.Finished;
-		SetMessageString((gx*)self, "The C++ module failed to load during process initialization.\n");
-		perProcessProgress = b.Progress.Started;
+		nativeProgress = CrtImplementationDetails.Progress.Finished;
+		SetMessageString((MessageHandle*)self, "The C++ module failed to load during process initialization.\n");
+		perProcessProgress = CrtImplementationDetails.Progress.Started;
 		_initatexit_m();
 		// The raw DllMain's detach goes on the process exit list, so it is attached once the list exists.
 		InitRawDllMain();
 		RegisterExitHandler();
 		afv = true;
-		perProcessProgress = b.Progress.Finished;
-		SetMessageString((gx*)self, "The C++ module failed to load during appdomain initialization.\n");
-		perAppDomainProgress = b.Progress.Started;
+		perProcessProgress = CrtImplementationDetails.Progress.Finished;
+		SetMessageString((MessageHandle*)self, "The C++ module failed to load during appdomain initialization.\n");
+		perAppDomainProgress = CrtImplementationDetails.Progress.Started;
 		_initatexit_app_domain();
-		perAppDomainProgress = b.Progress.Finished;
-		SetMessageString((gx*)self, "The C++ module failed to load during registration for the unload events.\n");
+		perAppDomainProgress = CrtImplementationDetails.Progress.Finished;
+		SetMessageString((MessageHandle*)self, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
 		initialized = 1;
 	}
@@ -232,7 +232,7 @@ internal partial class Module1
 	/// CArray SetSize for CUniqueTormeraId: data at 4, size at 8, capacity at 12, grow-by at 16.
 	/// A negative grow-by keeps the current one; a negative size is refused.
 	/// </summary>
-	internal unsafe static void ane(ag* self, int newSize, int growBy)
+	internal unsafe static void ane(CUniqueTormeraIdArray* self, int newSize, int growBy)
 	{
 		if (newSize < 0)
 		{
@@ -246,7 +246,7 @@ internal partial class Module1
 		int* data = (int*)(*(int*)((nint)self + 4));
 		for (int i = newSize; i < size; i++)
 		{
-			StringDestroy((ATL.w*)(data + i));
+			StringDestroy((ATL.CStringT*)(data + i));
 		}
 		if (newSize == 0)
 		{

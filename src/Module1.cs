@@ -9,25 +9,25 @@ using System.Threading;
 internal partial class Module1
 {
 	[FixedAddressValueType]
-	internal static b.Progress vtablesProgress;
+	internal static CrtImplementationDetails.Progress vtablesProgress;
 
 	[FixedAddressValueType]
 	internal static int uninitialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress nativeProgress;
+	internal static CrtImplementationDetails.Progress nativeProgress;
 
 	[FixedAddressValueType]
 	internal static int initialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress perProcessProgress;
+	internal static CrtImplementationDetails.Progress perProcessProgress;
 
 	[FixedAddressValueType]
 	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
-	internal static b.Progress perAppDomainProgress;
+	internal static CrtImplementationDetails.Progress perAppDomainProgress;
 
 	[FixedAddressValueType]
 	internal static unsafe void** __onexitend_app_domain;
@@ -74,7 +74,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringArraySetAt(CStringArray* p0, int p1, ATL.w* p2);
+	internal static extern unsafe void StringArraySetAt(CStringArray* p0, int p1, ATL.CStringT* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -110,11 +110,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* StringAssign(ATL.w* p0, char* p1);
+	internal static extern unsafe ATL.CStringT* StringAssign(ATL.CStringT* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.ad* SimpleStringConstruct(ATL.ad* p0, ATL.IAtlStringMgr* p1);
+	internal static extern unsafe ATL.CSimpleStringT* SimpleStringConstruct(ATL.CSimpleStringT* p0, ATL.IAtlStringMgr* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -122,11 +122,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void SimpleStringDestroy(ATL.ad* p0);
+	internal static extern unsafe void SimpleStringDestroy(ATL.CSimpleStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* StringConstruct(ATL.w* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* StringConstruct(ATL.CStringT* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -170,7 +170,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringCompare(ATL.w* p0, char* p1);
+	internal static extern unsafe int StringCompare(ATL.CStringT* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -199,11 +199,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* ConfigKeyGetName(RSConfigKey* p0);
+	internal static extern unsafe ATL.CStringT* ConfigKeyGetName(RSConfigKey* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* StringFromString(ATL.w* p0);
+	internal static extern unsafe ATL.CStringT* StringFromString(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -270,11 +270,11 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool RemoveDirectoryRec(ATL.w* p0);
+	internal static extern unsafe bool RemoveDirectoryRec(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* GetModulePath(ATL.w* p0, _CRSModule_.EModule p1);
+	internal static extern unsafe ATL.CStringT* GetModulePath(ATL.CStringT* p0, _CRSModule_.EModule p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -377,7 +377,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StatisticsAddEvent(CStatisticalDataCollector* p0, ATL.w* p1);
+	internal static extern unsafe void StatisticsAddEvent(CStatisticalDataCollector* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -548,7 +548,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool SimpleStringIsEmpty(ATL.ad* p0);
+	internal static extern unsafe bool SimpleStringIsEmpty(ATL.CSimpleStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -585,11 +585,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ConfirmStopDlgSetTitle(CConfirmStopDlg* p0, ATL.w* p1);
+	internal static extern unsafe void ConfirmStopDlgSetTitle(CConfirmStopDlg* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ConfirmStopDlgSetText(CConfirmStopDlg* p0, ATL.w* p1);
+	internal static extern unsafe void ConfirmStopDlgSetText(CConfirmStopDlg* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -602,7 +602,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool CreateDirectoryRec(ATL.w* p0, _SECURITY_ATTRIBUTES* p1);
+	internal static extern unsafe bool CreateDirectoryRec(ATL.CStringT* p0, _SECURITY_ATTRIBUTES* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -632,7 +632,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe CMOInputMediaProvider* MoProviderConstruct(CMOInputMediaProvider* p0, ag* p1, IMusicOrganizerNative* p2);
+	internal static extern unsafe CMOInputMediaProvider* MoProviderConstruct(CMOInputMediaProvider* p0, CUniqueTormeraIdArray* p1, IMusicOrganizerNative* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -648,7 +648,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* StringConstruct(ATL.w* p0);
+	internal static extern unsafe ATL.CStringT* StringConstruct(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -664,7 +664,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* ConvertFilesConfigGetOutputFolder(CConvertFilesConfig* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* ConvertFilesConfigGetOutputFolder(CConvertFilesConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -677,19 +677,19 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ConvertFilesConfigSetOutputFolder(CConvertFilesConfig* p0, ATL.w* p1);
+	internal static extern unsafe void ConvertFilesConfigSetOutputFolder(CConvertFilesConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* ConvertFilesConfigGetFormat(CConvertFilesConfig* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* ConvertFilesConfigGetFormat(CConvertFilesConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* GetDefaultOutputFolder(ATL.w* p0);
+	internal static extern unsafe ATL.CStringT* GetDefaultOutputFolder(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* GetTempFolder(ATL.w* p0);
+	internal static extern unsafe ATL.CStringT* GetTempFolder(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -745,15 +745,15 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* PostProcessingConfigGetTarget(CPostProcessingConfig* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* PostProcessingConfigGetTarget(CPostProcessingConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FinalizeConfigGetCommand(CFinalizeConfig* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* FinalizeConfigGetCommand(CFinalizeConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FinalizeConfigGetFolder(CFinalizeConfig* p0, ATL.w* p1);
+	internal static extern unsafe ATL.CStringT* FinalizeConfigGetFolder(CFinalizeConfig* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -797,7 +797,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool IsSupportedMediaFile(ATL.w* p0);
+	internal static extern unsafe bool IsSupportedMediaFile(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -805,38 +805,38 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FormatDouble(ATL.w* p0, double p1);
+	internal static extern unsafe ATL.CStringT* FormatDouble(ATL.CStringT* p0, double p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FormatInt(ATL.w* p0, int p1);
+	internal static extern unsafe ATL.CStringT* FormatInt(ATL.CStringT* p0, int p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FormatWithCount(ATL.w* p0, ATL.w* p1, int p2);
+	internal static extern unsafe ATL.CStringT* FormatWithCount(ATL.CStringT* p0, ATL.CStringT* p1, int p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FormatProgressText(ATL.w* p0, [MarshalAs(UnmanagedType.U1)] bool p1, int p2, double p3, [MarshalAs(UnmanagedType.U1)] bool p4, [MarshalAs(UnmanagedType.U1)] bool p5, int p6);
+	internal static extern unsafe ATL.CStringT* FormatProgressText(ATL.CStringT* p0, [MarshalAs(UnmanagedType.U1)] bool p1, int p2, double p3, [MarshalAs(UnmanagedType.U1)] bool p4, [MarshalAs(UnmanagedType.U1)] bool p5, int p6);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* FormatPath(ATL.w* p0, ATL.w* p1);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool ITunesProxyAddToPlaylist(CiTunesPlayerProxy* p0, ATL.w* p1, ATL.w* p2);
+	internal static extern unsafe ATL.CStringT* FormatPath(ATL.CStringT* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool ITunesProxyAddTrack(CiTunesPlayerProxy* p0, ATL.w* p1);
+	internal static extern unsafe bool ITunesProxyAddToPlaylist(CiTunesPlayerProxy* p0, ATL.CStringT* p1, ATL.CStringT* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool ITunesProxyRemoveTrack(CiTunesPlayerProxy* p0, ATL.w* p1);
+	internal static extern unsafe bool ITunesProxyAddTrack(CiTunesPlayerProxy* p0, ATL.CStringT* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool ITunesProxyRemoveTrack(CiTunesPlayerProxy* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -889,12 +889,12 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.w* GetCommonAppDataDir(ATL.w* p0);
+	internal static extern unsafe ATL.CStringT* GetCommonAppDataDir(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool FileExists(ATL.w* p0);
+	internal static extern unsafe bool FileExists(ATL.CStringT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -906,7 +906,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe BelsaTra.BaseServices.log4NetNativeWrapper.Log* LogConstruct(BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0, ATL.w* p1);
+	internal static extern unsafe BelsaTra.BaseServices.log4NetNativeWrapper.Log* LogConstruct(BelsaTra.BaseServices.log4NetNativeWrapper.Log* p0, ATL.CStringT* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -954,25 +954,25 @@ internal partial class Module1
 	{
 		// The validator handle sits 4 bytes into the native object, and the feature enum is
 		// converted to the managed form before the call.
-		bool result = (bool)GetFeaturesValidator((z*)((nint)self + 4)).isFeatureAllowed(convertEnumValue(feature), bAllowBuyNowDialog);
+		bool result = (bool)GetFeaturesValidator((FeaturesValidatorHandle*)((nint)self + 4)).isFeatureAllowed(convertEnumValue(feature), bAllowBuyNowDialog);
 		return result;
 	}
 
 	internal unsafe static int GetFeatureTimeLimit(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature, [MarshalAs(UnmanagedType.U1)] bool silent)
 	{
-		int result = (int)GetFeaturesValidator((z*)((nint)self + 4)).getFeatureTimeLimit(convertEnumValue(feature), silent);
+		int result = (int)GetFeaturesValidator((FeaturesValidatorHandle*)((nint)self + 4)).getFeatureTimeLimit(convertEnumValue(feature), silent);
 		return result;
 	}
 
 	internal unsafe static void OnLimitExceeded(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature)
 	{
-		GetFeaturesValidator((z*)((nint)self + 4)).onLimitExceeded(convertEnumValue(feature));
+		GetFeaturesValidator((FeaturesValidatorHandle*)((nint)self + 4)).onLimitExceeded(convertEnumValue(feature));
 	}
 
 	internal unsafe static void IncrementDemoCounter(TormeraFeaturesImplementation* self, ConvertFeature_eTormeraFeatures feature, [MarshalAs(UnmanagedType.U1)] bool bAllowBuyNowDialog)
 	{
 		// Each call raises the demo counter by exactly 1.
-		GetFeaturesValidator((z*)((nint)self + 4)).incrementDemoCounter(convertEnumValue(feature), 1, bAllowBuyNowDialog);
+		GetFeaturesValidator((FeaturesValidatorHandle*)((nint)self + 4)).incrementDemoCounter(convertEnumValue(feature), 1, bAllowBuyNowDialog);
 	}
 
 	/// <summary>
@@ -983,7 +983,7 @@ internal partial class Module1
 	internal unsafe static bool HasNoManagedState(CPPQItemWithManagedData* self)
 	{
 		int isEmpty;
-		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) == null)
+		if ((object)GetItemStateOrNull((ItemStateHandle*)((nint)self + 584)) == null)
 		{
 			isEmpty = 1;
 		}
@@ -1002,10 +1002,10 @@ internal partial class Module1
 	internal unsafe static bool IsFailedOrStopped(CPPQItemWithManagedData* self)
 	{
 		bool result;
-		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) != null)
+		if ((object)GetItemStateOrNull((ItemStateHandle*)((nint)self + 584)) != null)
 		{
 			int isFinished;
-			if (!GetItemState((y*)((nint)self + 584)).IsFailed && !GetItemState((y*)((nint)self + 584)).IsStopped)
+			if (!GetItemState((ItemStateHandle*)((nint)self + 584)).IsFailed && !GetItemState((ItemStateHandle*)((nint)self + 584)).IsStopped)
 			{
 				isFinished = 0;
 			}
@@ -1030,10 +1030,10 @@ internal partial class Module1
 	internal unsafe static bool IsNotProcessing(CPPQItemWithManagedData* self)
 	{
 		bool result;
-		if ((object)GetItemStateOrNull((y*)((nint)self + 584)) != null)
+		if ((object)GetItemStateOrNull((ItemStateHandle*)((nint)self + 584)) != null)
 		{
 			int isIdle;
-			if (!GetItemState((y*)((nint)self + 584)).IsProcessing)
+			if (!GetItemState((ItemStateHandle*)((nint)self + 584)).IsProcessing)
 			{
 				isIdle = 1;
 			}
@@ -1051,7 +1051,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static PostProcessing.IPostProcessing GetPostProcessing(x* self)
+	internal unsafe static PostProcessing.IPostProcessing GetPostProcessing(PostProcessingHandle* self)
 	{
 		PostProcessing.IPostProcessing result;
 		nint address = new IntPtr(*(int*)self);
@@ -1062,9 +1062,9 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static x* SetPostProcessing(x* self, PostProcessing.IPostProcessing value)
+	internal unsafe static PostProcessingHandle* SetPostProcessing(PostProcessingHandle* self, PostProcessing.IPostProcessing value)
 	{
-		x* result;
+		PostProcessingHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1074,7 +1074,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreePostProcessingHandle(x* self)
+	internal unsafe static void FreePostProcessingHandle(PostProcessingHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1084,7 +1084,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static x* AllocPostProcessingHandle(x* self)
+	internal unsafe static PostProcessingHandle* AllocPostProcessingHandle(PostProcessingHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1092,7 +1092,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemState(y* self)
+	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemState(ItemStateHandle* self)
 	{
 		TormeraItems.ManagedTormeraItemState result;
 		nint address = new IntPtr(*(int*)self);
@@ -1106,7 +1106,7 @@ internal partial class Module1
 	/// missing-state case.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemStateOrNull(y* self)
+	internal unsafe static TormeraItems.ManagedTormeraItemState GetItemStateOrNull(ItemStateHandle* self)
 	{
 		TormeraItems.ManagedTormeraItemState result;
 		nint address = new IntPtr(*(int*)self);
@@ -1117,9 +1117,9 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static y* SetItemState(y* self, TormeraItems.ManagedTormeraItemState value)
+	internal unsafe static ItemStateHandle* SetItemState(ItemStateHandle* self, TormeraItems.ManagedTormeraItemState value)
 	{
-		y* result;
+		ItemStateHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1129,7 +1129,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeItemStateHandle(y* self)
+	internal unsafe static void FreeItemStateHandle(ItemStateHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1139,7 +1139,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static y* AllocItemStateHandle(y* self)
+	internal unsafe static ItemStateHandle* AllocItemStateHandle(ItemStateHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1147,7 +1147,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static ManagedInterfaces.IFeaturesValidator GetFeaturesValidator(z* self)
+	internal unsafe static ManagedInterfaces.IFeaturesValidator GetFeaturesValidator(FeaturesValidatorHandle* self)
 	{
 		ManagedInterfaces.IFeaturesValidator result;
 		nint address = new IntPtr(*(int*)self);
@@ -1159,10 +1159,10 @@ internal partial class Module1
 	/// <summary>
 	/// Copies only the node pointer from the first field of the source into the target.
 	/// </summary>
-	internal unsafe static std.aa* CopyNodePointer(std.ab* self, std.aa* target)
+	internal unsafe static std.ConstIterator* CopyNodePointer(std.Iterator* self, std.ConstIterator* target)
 	{
-		std.aa* result;
-		std.ae* node = (std.ae*)(*(int*)self);
+		std.ConstIterator* result;
+		std.Node* node = (std.Node*)(*(int*)self);
 		*(int*)target = (int)node;
 		result = target;
 		return result;
@@ -1245,7 +1245,7 @@ internal partial class Module1
 
 	internal unsafe static void FormatStringDestroy(CFormatString* self)
 	{
-		StringDestroy((ATL.w*)self);
+		StringDestroy((ATL.CStringT*)self);
 	}
 
 	/// <summary>
@@ -1271,11 +1271,11 @@ internal partial class Module1
 		ProgressReporterAddTotalListener(GetConversionProgressReporter(), (ITotalConversionProgressListener*)pListener);
 		// Each managed wrapper subscribes itself; SetBusinessLogic must have filled the handles
 		// first, or these calls reach null targets.
-		GetTrackCollection((dr*)((nint)self + 64)).Subscribe();
-		GetTrackConversionProgress((dq*)((nint)self + 68)).Subscribe();
-		GetTrackConversionPreview((dp*)((nint)self + 72)).Subscribe();
-		GetServiceConfig((ds*)((nint)self + 60)).Subscribe();
-		GetVcdw((dn*)((nint)self + 76)).Subscribe();
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 64)).Subscribe();
+		GetTrackConversionProgress((TrackConversionProgressHandle*)((nint)self + 68)).Subscribe();
+		GetTrackConversionPreview((TrackConversionPreviewHandle*)((nint)self + 72)).Subscribe();
+		GetServiceConfig((ServiceConfigHandle*)((nint)self + 60)).Subscribe();
+		GetVcdw((VcdwHandle*)((nint)self + 76)).Subscribe();
 		bool result = true;
 		return result;
 	}
@@ -1286,12 +1286,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void SetBusinessLogic(ConverterBusinessLogicNative* self, Converter.ConverterBusinessLogic businessLogic)
 	{
-		SetBusinessLogicHandle((dt*)((nint)self + 56), businessLogic);
-		SetServiceConfig((ds*)((nint)self + 60), (Converter.ConverterServiceConfig)GetBusinessLogic((dt*)((nint)self + 56)).GetConfig());
-		SetTrackCollection((dr*)((nint)self + 64), (Converter.ConverterTrackCollection)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackCollection());
-		SetTrackConversionProgress((dq*)((nint)self + 68), (Converter.ConverterTrackConversionProgress)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackConversionProgress());
-		SetTrackConversionPreview((dp*)((nint)self + 72), (Converter.ConverterTrackConversionPreview)GetBusinessLogic((dt*)((nint)self + 56)).GetTrackConversionPreview());
-		SetVcdw((dn*)((nint)self + 76), (Converter.ConverterVcdw)GetBusinessLogic((dt*)((nint)self + 56)).GetVcdw());
+		SetBusinessLogicHandle((BusinessLogicHandle*)((nint)self + 56), businessLogic);
+		SetServiceConfig((ServiceConfigHandle*)((nint)self + 60), (Converter.ConverterServiceConfig)GetBusinessLogic((BusinessLogicHandle*)((nint)self + 56)).GetConfig());
+		SetTrackCollection((TrackCollectionHandle*)((nint)self + 64), (Converter.ConverterTrackCollection)GetBusinessLogic((BusinessLogicHandle*)((nint)self + 56)).GetTrackCollection());
+		SetTrackConversionProgress((TrackConversionProgressHandle*)((nint)self + 68), (Converter.ConverterTrackConversionProgress)GetBusinessLogic((BusinessLogicHandle*)((nint)self + 56)).GetTrackConversionProgress());
+		SetTrackConversionPreview((TrackConversionPreviewHandle*)((nint)self + 72), (Converter.ConverterTrackConversionPreview)GetBusinessLogic((BusinessLogicHandle*)((nint)self + 56)).GetTrackConversionPreview());
+		SetVcdw((VcdwHandle*)((nint)self + 76), (Converter.ConverterVcdw)GetBusinessLogic((BusinessLogicHandle*)((nint)self + 56)).GetVcdw());
 	}
 
 	internal unsafe static void SetStartStopListener(ConverterBusinessLogicNative* self, IConversionStartStopListener* pConversionStartStopListener)
@@ -1328,17 +1328,17 @@ internal partial class Module1
 			isVcd = 0;
 		}
 		bool isVcdSession = isVcd != 0;
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionBegin(sessionId, isVcdSession);
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionBegin(sessionId, isVcdSession);
 	}
 
 	internal unsafe static void OnSessionProgressInit(ConverterBusinessLogicNative* self, int trackCount, [MarshalAs(UnmanagedType.U1)] bool hasAllTracksDuration, int allTracksDuration, [MarshalAs(UnmanagedType.U1)] bool hasProtectedTracks)
 	{
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressInit(trackCount, hasAllTracksDuration, allTracksDuration, hasProtectedTracks);
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionProgressInit(trackCount, hasAllTracksDuration, allTracksDuration, hasProtectedTracks);
 	}
 
 	internal unsafe static void OnSessionProgressUpdateDuration(ConverterBusinessLogicNative* self, int allTracksDuration, int recordedDuration, int estimatedLeftTime, double captureSpeed)
 	{
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateDuration(allTracksDuration, recordedDuration, estimatedLeftTime, captureSpeed);
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionProgressUpdateDuration(allTracksDuration, recordedDuration, estimatedLeftTime, captureSpeed);
 	}
 
 	internal unsafe static void OnSessionProgressUpdateCaptureSpeed(ConverterBusinessLogicNative* self, double captureSpeed)
@@ -1346,18 +1346,18 @@ internal partial class Module1
 		// The native scheduler is told the capture speed before the managed event is raised with
 		// the same value.
 		BatchSchedulerSetCaptureSpeed((CBatchScheduler*)(*(int*)((nint)self - 12 + 28)), captureSpeed);
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateCaptureSpeed(captureSpeed);
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionProgressUpdateCaptureSpeed(captureSpeed);
 	}
 
 	internal unsafe static void OnSessionProgressUpdateTracksCount(ConverterBusinessLogicNative* self, uint recordedTracksCount, uint skippedTracksCount, uint inprogressTracksCount, uint corruptTracksCount)
 	{
 		*(int*)((nint)self - 12 + 44) = (int)inprogressTracksCount;
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionProgressUpdateTracksCount(recordedTracksCount, skippedTracksCount, inprogressTracksCount, corruptTracksCount);
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionProgressUpdateTracksCount(recordedTracksCount, skippedTracksCount, inprogressTracksCount, corruptTracksCount);
 	}
 
 	internal unsafe static void OnSessionStatusTextUpdate(ConverterBusinessLogicNative* self, char* statusText)
 	{
-		GetBusinessLogic((dt*)((nint)self - 12 + 56)).raise_SessionStatusTextUpdate(new string(statusText));
+		GetBusinessLogic((BusinessLogicHandle*)((nint)self - 12 + 56)).raise_SessionStatusTextUpdate(new string(statusText));
 	}
 
 	internal unsafe static double GetUpdateInterval(ConverterBusinessLogicNative* self)
@@ -1367,13 +1367,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void DestroyStringVector(std.dm* self)
+	internal unsafe static void DestroyStringVector(std.StringVector* self)
 	{
 		TidyStringVector(self);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterVcdw GetVcdw(dn* self)
+	internal unsafe static Converter.ConverterVcdw GetVcdw(VcdwHandle* self)
 	{
 		Converter.ConverterVcdw result;
 		nint address = new IntPtr(*(int*)self);
@@ -1384,9 +1384,9 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static dn* SetVcdw(dn* self, Converter.ConverterVcdw value)
+	internal unsafe static VcdwHandle* SetVcdw(VcdwHandle* self, Converter.ConverterVcdw value)
 	{
-		dn* result;
+		VcdwHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1396,7 +1396,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeVcdwHandle(dn* self)
+	internal unsafe static void FreeVcdwHandle(VcdwHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1406,7 +1406,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dn* AllocVcdwHandle(dn* self)
+	internal unsafe static VcdwHandle* AllocVcdwHandle(VcdwHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1414,7 +1414,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterTrackConversionPreview GetTrackConversionPreview(dp* self)
+	internal unsafe static Converter.ConverterTrackConversionPreview GetTrackConversionPreview(TrackConversionPreviewHandle* self)
 	{
 		Converter.ConverterTrackConversionPreview result;
 		nint address = new IntPtr(*(int*)self);
@@ -1425,9 +1425,9 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static dp* SetTrackConversionPreview(dp* self, Converter.ConverterTrackConversionPreview value)
+	internal unsafe static TrackConversionPreviewHandle* SetTrackConversionPreview(TrackConversionPreviewHandle* self, Converter.ConverterTrackConversionPreview value)
 	{
-		dp* result;
+		TrackConversionPreviewHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1437,7 +1437,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeTrackConversionPreviewHandle(dp* self)
+	internal unsafe static void FreeTrackConversionPreviewHandle(TrackConversionPreviewHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1447,7 +1447,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dp* AllocTrackConversionPreviewHandle(dp* self)
+	internal unsafe static TrackConversionPreviewHandle* AllocTrackConversionPreviewHandle(TrackConversionPreviewHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1455,7 +1455,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterTrackConversionProgress GetTrackConversionProgress(dq* self)
+	internal unsafe static Converter.ConverterTrackConversionProgress GetTrackConversionProgress(TrackConversionProgressHandle* self)
 	{
 		Converter.ConverterTrackConversionProgress result;
 		nint address = new IntPtr(*(int*)self);
@@ -1466,9 +1466,9 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dq* SetTrackConversionProgress(dq* self, Converter.ConverterTrackConversionProgress value)
+	internal unsafe static TrackConversionProgressHandle* SetTrackConversionProgress(TrackConversionProgressHandle* self, Converter.ConverterTrackConversionProgress value)
 	{
-		dq* result;
+		TrackConversionProgressHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1478,7 +1478,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeTrackConversionProgressHandle(dq* self)
+	internal unsafe static void FreeTrackConversionProgressHandle(TrackConversionProgressHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1488,7 +1488,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dq* AllocTrackConversionProgressHandle(dq* self)
+	internal unsafe static TrackConversionProgressHandle* AllocTrackConversionProgressHandle(TrackConversionProgressHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1496,7 +1496,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterTrackCollection GetTrackCollection(dr* self)
+	internal unsafe static Converter.ConverterTrackCollection GetTrackCollection(TrackCollectionHandle* self)
 	{
 		Converter.ConverterTrackCollection result;
 		nint address = new IntPtr(*(int*)self);
@@ -1507,9 +1507,9 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dr* SetTrackCollection(dr* self, Converter.ConverterTrackCollection value)
+	internal unsafe static TrackCollectionHandle* SetTrackCollection(TrackCollectionHandle* self, Converter.ConverterTrackCollection value)
 	{
-		dr* result;
+		TrackCollectionHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1519,7 +1519,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeTrackCollectionHandle(dr* self)
+	internal unsafe static void FreeTrackCollectionHandle(TrackCollectionHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1529,7 +1529,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static dr* AllocTrackCollectionHandle(dr* self)
+	internal unsafe static TrackCollectionHandle* AllocTrackCollectionHandle(TrackCollectionHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1537,7 +1537,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterServiceConfig GetServiceConfig(ds* self)
+	internal unsafe static Converter.ConverterServiceConfig GetServiceConfig(ServiceConfigHandle* self)
 	{
 		Converter.ConverterServiceConfig result;
 		nint address = new IntPtr(*(int*)self);
@@ -1548,9 +1548,9 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static ds* SetServiceConfig(ds* self, Converter.ConverterServiceConfig value)
+	internal unsafe static ServiceConfigHandle* SetServiceConfig(ServiceConfigHandle* self, Converter.ConverterServiceConfig value)
 	{
-		ds* result;
+		ServiceConfigHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1560,7 +1560,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeServiceConfigHandle(ds* self)
+	internal unsafe static void FreeServiceConfigHandle(ServiceConfigHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1570,7 +1570,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ds* AllocServiceConfigHandle(ds* self)
+	internal unsafe static ServiceConfigHandle* AllocServiceConfigHandle(ServiceConfigHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1578,7 +1578,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterBusinessLogic GetBusinessLogic(dt* self)
+	internal unsafe static Converter.ConverterBusinessLogic GetBusinessLogic(BusinessLogicHandle* self)
 	{
 		Converter.ConverterBusinessLogic result;
 		nint address = new IntPtr(*(int*)self);
@@ -1589,9 +1589,9 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static dt* SetBusinessLogicHandle(dt* self, Converter.ConverterBusinessLogic value)
+	internal unsafe static BusinessLogicHandle* SetBusinessLogicHandle(BusinessLogicHandle* self, Converter.ConverterBusinessLogic value)
 	{
-		dt* result;
+		BusinessLogicHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1601,7 +1601,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeBusinessLogicHandle(dt* self)
+	internal unsafe static void FreeBusinessLogicHandle(BusinessLogicHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1611,30 +1611,30 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dt* AllocBusinessLogicHandle(dt* self)
+	internal unsafe static BusinessLogicHandle* AllocBusinessLogicHandle(BusinessLogicHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
 		return self;
 	}
 
-	internal unsafe static void TidyStringVector(std.dm* self)
+	internal unsafe static void TidyStringVector(std.StringVector* self)
 	{
 		// A null first pointer means the vector owns no storage, so there is nothing to free.
 		if (*(int*)self != 0)
 		{
-			ATL.w* last = (ATL.w*)(*(int*)((nint)self + 4));
-			ATL.w* first = (ATL.w*)(*(int*)self);
-			ATL.w* current = first;
+			ATL.CStringT* last = (ATL.CStringT*)(*(int*)((nint)self + 4));
+			ATL.CStringT* first = (ATL.CStringT*)(*(int*)self);
+			ATL.CStringT* current = first;
 			while (current != last)
 			{
 				StringDestroy(current);
-				current = (ATL.w*)((nint)current + 4);
+				current = (ATL.CStringT*)((nint)current + 4);
 			}
 			// Capacity in elements is the byte span to the end of storage divided by 4; for
 			// example a 40-byte span holds 10 strings.
 			uint count = (uint)((*(int*)((nint)self + 8) - *(int*)self) >> 2);
-			ATL.w* storage = (ATL.w*)(*(int*)self);
+			ATL.CStringT* storage = (ATL.CStringT*)(*(int*)self);
 			ajh((void*)storage, count, 4u);
 			*(int*)self = 0;
 			*(int*)((nint)self + 4) = 0;
@@ -1642,7 +1642,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int AppendIds(ag* self, ag* src)
+	internal unsafe static int AppendIds(CUniqueTormeraIdArray* self, CUniqueTormeraIdArray* src)
 	{
 		// Appending an array to itself is rejected, since resizing would invalidate the source
 		// while it is being copied.
@@ -1659,7 +1659,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void SerializeIds(ag* self, CArchive* A_0)
+	internal unsafe static void SerializeIds(CUniqueTormeraIdArray* self, CArchive* A_0)
 	{
 		int isStoring;
 		// A clear low bit of the archive mode is treated as storing; when loading, the array is
@@ -1713,7 +1713,7 @@ internal partial class Module1
 			pDest = (CUniqueTormeraId*)((nint)pDest + 4);
 			// Elements are copied one at a time by string assignment, not as raw bytes, so
 			// reference counts stay correct.
-			StringAssign((ATL.w*)pTarget, (ATL.w*)pSource);
+			StringAssign((ATL.CStringT*)pTarget, (ATL.CStringT*)pSource);
 			pSrc = (CUniqueTormeraId*)((nint)pSrc + 4);
 		}
 	}
@@ -1753,7 +1753,7 @@ internal partial class Module1
 				}
 				uint bytes = chunk * 4u;
 				// Each id is written as its text, since a slot holds only a pointer to it.
-				ArchiveWriteStrings(ar, (ATL.w*)current, chunk);
+				ArchiveWriteStrings(ar, (ATL.CStringT*)current, chunk);
 				remaining -= chunk;
 				current = (CUniqueTormeraId*)((nint)current + (int)bytes);
 			}
@@ -1776,7 +1776,7 @@ internal partial class Module1
 				uint bytes = chunk * 4u;
 				// A short read throws an archive exception with code 3 instead of leaving partly
 				// filled elements.
-				if (ArchiveReadStrings(ar, (ATL.w*)current, chunk) != chunk)
+				if (ArchiveReadStrings(ar, (ATL.CStringT*)current, chunk) != chunk)
 				{
 					AfxThrowArchiveException(3, null);
 				}
@@ -1806,52 +1806,52 @@ internal partial class Module1
 		ConfigListenerUnsubscribeConverter((IRSConfigListener*)self);
 	}
 
-	internal unsafe static void OnTrackRenamed(ConverterTrackCollectionNative* self, ATL.w* strOldMediaPath, ATL.w* strNewMediaPath)
+	internal unsafe static void OnTrackRenamed(ConverterTrackCollectionNative* self, ATL.CStringT* strOldMediaPath, ATL.CStringT* strNewMediaPath)
 	{
 	}
 
 	internal unsafe static void OnFileAdditionStarted(ConverterTrackCollectionNative* self, [MarshalAs(UnmanagedType.U1)] bool silent)
 	{
 		// The collection handle is 4 bytes in and the file-addition progress handle 8 bytes in.
-		Converter.ConverterTrackCollection collection = (Converter.ConverterTrackCollection)GetTrackCollection((dr*)((nint)self + 4));
-		collection.raise_FileAdditionStarted((Converter.ConverterFileAdditionProgress)GetFileAdditionProgress((dy*)((nint)self + 8)), silent);
+		Converter.ConverterTrackCollection collection = (Converter.ConverterTrackCollection)GetTrackCollection((TrackCollectionHandle*)((nint)self + 4));
+		collection.raise_FileAdditionStarted((Converter.ConverterFileAdditionProgress)GetFileAdditionProgress((FileAdditionProgressHandle*)((nint)self + 8)), silent);
 	}
 
 	internal unsafe static void OnFileAdditionFinished(ConverterTrackCollectionNative* self)
 	{
-		Converter.ConverterTrackCollection collection = GetTrackCollection((dr*)((nint)self + 4));
+		Converter.ConverterTrackCollection collection = GetTrackCollection((TrackCollectionHandle*)((nint)self + 4));
 		collection.raise_FileAdditionFinished();
 	}
 
-	internal unsafe static void OnTrackAdded(ConverterTrackCollectionNative* self, ATL.w* strMediaPath, [MarshalAs(UnmanagedType.U1)] bool hasVideo, [MarshalAs(UnmanagedType.U1)] bool isProtected, [MarshalAs(UnmanagedType.U1)] bool isAudioBook, [MarshalAs(UnmanagedType.U1)] bool isFittedForPerfectAudio)
+	internal unsafe static void OnTrackAdded(ConverterTrackCollectionNative* self, ATL.CStringT* strMediaPath, [MarshalAs(UnmanagedType.U1)] bool hasVideo, [MarshalAs(UnmanagedType.U1)] bool isProtected, [MarshalAs(UnmanagedType.U1)] bool isAudioBook, [MarshalAs(UnmanagedType.U1)] bool isFittedForPerfectAudio)
 	{
 		TormeraItems.ConverterTrack item = null;
-		item = new TormeraItems.ConverterTrack(new string(StringGetChars((ATL.ad*)strMediaPath)), hasVideo, isProtected, isAudioBook, isFittedForPerfectAudio);
-		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackAdded(item);
+		item = new TormeraItems.ConverterTrack(new string(StringGetChars((ATL.CSimpleStringT*)strMediaPath)), hasVideo, isProtected, isAudioBook, isFittedForPerfectAudio);
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_TrackAdded(item);
 	}
 
-	internal unsafe static void OnTrackRemoved(ConverterTrackCollectionNative* self, ATL.w* strMediaPath)
+	internal unsafe static void OnTrackRemoved(ConverterTrackCollectionNative* self, ATL.CStringT* strMediaPath)
 	{
-		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackRemoved(new string(StringGetChars((ATL.ad*)strMediaPath)));
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_TrackRemoved(new string(StringGetChars((ATL.CSimpleStringT*)strMediaPath)));
 	}
 
 	internal unsafe static void OnAllTracksRemoved(ConverterTrackCollectionNative* self)
 	{
-		GetTrackCollection((dr*)((nint)self + 4)).raise_AllTracksRemoved();
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_AllTracksRemoved();
 	}
 
-	internal unsafe static void OnTrackProcessingStateChanged(ConverterTrackCollectionNative* self, ATL.w* strMediaPath, CMedia.ProcessingState processingState)
+	internal unsafe static void OnTrackProcessingStateChanged(ConverterTrackCollectionNative* self, ATL.CStringT* strMediaPath, CMedia.ProcessingState processingState)
 	{
-		GetTrackCollection((dr*)((nint)self + 4)).raise_TrackProcessingStateChanged(new string(StringGetChars((ATL.ad*)strMediaPath)), aoi(self, processingState));
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_TrackProcessingStateChanged(new string(StringGetChars((ATL.CSimpleStringT*)strMediaPath)), aoi(self, processingState));
 	}
 
 	internal unsafe static void OnAllTracksProcessingStateReset(ConverterTrackCollectionNative* self)
 	{
-		GetTrackCollection((dr*)((nint)self + 4)).raise_AllTracksProcessingStateReset();
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_AllTracksProcessingStateReset();
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Converter.ConverterFileAdditionProgress GetFileAdditionProgress(dy* self)
+	internal unsafe static Converter.ConverterFileAdditionProgress GetFileAdditionProgress(FileAdditionProgressHandle* self)
 	{
 		Converter.ConverterFileAdditionProgress result;
 		nint address = new IntPtr(*(int*)self);
@@ -1862,9 +1862,9 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static dy* SetFileAdditionProgress(dy* self, Converter.ConverterFileAdditionProgress value)
+	internal unsafe static FileAdditionProgressHandle* SetFileAdditionProgress(FileAdditionProgressHandle* self, Converter.ConverterFileAdditionProgress value)
 	{
-		dy* result;
+		FileAdditionProgressHandle* result;
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
 		gCHandle.Target = (object)value;
@@ -1874,7 +1874,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeFileAdditionProgressHandle(dy* self)
+	internal unsafe static void FreeFileAdditionProgressHandle(FileAdditionProgressHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -1884,7 +1884,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static dy* AllocFileAdditionProgressHandle(dy* self)
+	internal unsafe static FileAdditionProgressHandle* AllocFileAdditionProgressHandle(FileAdditionProgressHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -1913,14 +1913,14 @@ internal partial class Module1
 
 	internal unsafe static void OnTrackPreviewEnd(ConverterTrackConversionPreviewNative* self, [MarshalAs(UnmanagedType.U1)] bool wasCancelled, [MarshalAs(UnmanagedType.U1)] bool isRecordedFileCorrupt, [MarshalAs(UnmanagedType.U1)] bool isProtected)
 	{
-		GetTrackConversionPreview((dp*)((nint)self + 8)).raise_TrackPreviewEnd(wasCancelled, isRecordedFileCorrupt, isProtected);
+		GetTrackConversionPreview((TrackConversionPreviewHandle*)((nint)self + 8)).raise_TrackPreviewEnd(wasCancelled, isRecordedFileCorrupt, isProtected);
 	}
 
 	internal unsafe static void OnVideoCaptureStatusUpdate(ConverterTrackConversionPreviewNative* self, CVideoCaptureStatus* videoCaptureStatus)
 	{
 		// Self points 4 bytes into the preview object for this callback, so it is moved back
 		// before the fields are read.
-		GetTrackConversionPreview((dp*)((nint)self - 4 + 8)).raise_TrackPreviewVideoCaptureStatusUpdate(ToManagedVideoCaptureStatus((ConverterTrackConversionPreviewNative*)((nint)self - 4), videoCaptureStatus));
+		GetTrackConversionPreview((TrackConversionPreviewHandle*)((nint)self - 4 + 8)).raise_TrackPreviewVideoCaptureStatusUpdate(ToManagedVideoCaptureStatus((ConverterTrackConversionPreviewNative*)((nint)self - 4), videoCaptureStatus));
 	}
 
 	/// <summary>
@@ -1965,7 +1965,7 @@ internal partial class Module1
 		ProgressReporterRemoveTrackListener(GetConversionProgressReporter(), (ITrackConversionProgressListener*)self);
 	}
 
-	internal unsafe static void OnTrackConversionStarted(ConverterTrackConversionProgressNative* self, ATL.w* trackFilePath, [MarshalAs(UnmanagedType.U1)] bool originalIsProtected, [MarshalAs(UnmanagedType.U1)] bool originalHasVideo, PLAYER_PROXY player)
+	internal unsafe static void OnTrackConversionStarted(ConverterTrackConversionProgressNative* self, ATL.CStringT* trackFilePath, [MarshalAs(UnmanagedType.U1)] bool originalIsProtected, [MarshalAs(UnmanagedType.U1)] bool originalHasVideo, PLAYER_PROXY player)
 	{
 		// The incoming path string is destroyed here and nothing is raised for this event.
 		StringDestroy(trackFilePath);
@@ -1987,7 +1987,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdSessionStarted(ConverterVcdwNative* self, int vcdSessionId)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdSessionStarted(vcdSessionId);
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdSessionStarted(vcdSessionId);
 		bool result = true;
 		return result;
 	}
@@ -1995,7 +1995,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdSessionEnded(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdSessionEnded();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdSessionEnded();
 		bool result = true;
 		return result;
 	}
@@ -2003,7 +2003,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdFilesAdded(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdFilesAdded();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdFilesAdded();
 		bool result = true;
 		return result;
 	}
@@ -2011,7 +2011,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdBurningStarted(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdBurningStarted();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdBurningStarted();
 		bool result = true;
 		return result;
 	}
@@ -2019,7 +2019,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdBurningEnded(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdBurningEnded();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdBurningEnded();
 		bool result = true;
 		return result;
 	}
@@ -2027,7 +2027,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdRippingStarted(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdRippingStarted();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdRippingStarted();
 		bool result = true;
 		return result;
 	}
@@ -2035,7 +2035,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool OnVcdRippingEnded(ConverterVcdwNative* self)
 	{
-		GetVcdw((dn*)((nint)self + 4)).raise_VcdRippingEnded();
+		GetVcdw((VcdwHandle*)((nint)self + 4)).raise_VcdRippingEnded();
 		bool result = true;
 		return result;
 	}
@@ -2050,32 +2050,32 @@ internal partial class Module1
 	/// Keys arrive as native strings and are copied into managed strings before the shared config
 	/// is accessed.
 	/// </summary>
-	internal unsafe static void ConfigSet(ATL.w* key, int value)
+	internal unsafe static void ConfigSet(ATL.CStringT* key, int value)
 	{
-		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.ad*)key)), value);
+		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.CSimpleStringT*)key)), value);
 	}
 
-	internal unsafe static void ConfigSet(ATL.w* key, [MarshalAs(UnmanagedType.U1)] bool value)
+	internal unsafe static void ConfigSet(ATL.CStringT* key, [MarshalAs(UnmanagedType.U1)] bool value)
 	{
-		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.ad*)key)), value);
+		BelsaTra.BaseServicesNet.Config.Instance.Set(new string(StringGetChars((ATL.CSimpleStringT*)key)), value);
 	}
 
-	internal unsafe static int ConfigGetInt(ATL.w* key)
+	internal unsafe static int ConfigGetInt(ATL.CStringT* key)
 	{
-		int result = BelsaTra.BaseServicesNet.Config.Instance.GetInt(new string(StringGetChars((ATL.ad*)key)));
+		int result = BelsaTra.BaseServicesNet.Config.Instance.GetInt(new string(StringGetChars((ATL.CSimpleStringT*)key)));
 		return result;
 	}
 
-	internal unsafe static double ConfigGetDouble(ATL.w* key)
+	internal unsafe static double ConfigGetDouble(ATL.CStringT* key)
 	{
-		double result = BelsaTra.BaseServicesNet.Config.Instance.GetDouble(new string(StringGetChars((ATL.ad*)key)));
+		double result = BelsaTra.BaseServicesNet.Config.Instance.GetDouble(new string(StringGetChars((ATL.CSimpleStringT*)key)));
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ConfigIs(ATL.w* key)
+	internal unsafe static bool ConfigIs(ATL.CStringT* key)
 	{
-		bool result = BelsaTra.BaseServicesNet.Config.Instance.Is(new string(StringGetChars((ATL.ad*)key)));
+		bool result = BelsaTra.BaseServicesNet.Config.Instance.Is(new string(StringGetChars((ATL.CSimpleStringT*)key)));
 		return result;
 	}
 
@@ -2130,22 +2130,22 @@ internal partial class Module1
 
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new b.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new b.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	[SecuritySafeCritical]
@@ -2225,11 +2225,11 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static void InitializeDefaultAppDomain(b.LanguageSupport* self)
+	internal unsafe static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
 	{
 		// This message is set first so a failure during default domain setup reports this specific
 		// text.
-		SetMessageString((gx*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetMessageString((MessageHandle*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		ban();
 	}
 
@@ -2279,7 +2279,7 @@ internal partial class Module1
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal unsafe static void Cleanup(b.LanguageSupport* self, Exception innerException)
+	internal unsafe static void Cleanup(CrtImplementationDetails.LanguageSupport* self, Exception innerException)
 	{
 		try
 		{
@@ -2303,28 +2303,28 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal unsafe static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* self)
+	internal unsafe static CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* self)
 	{
-		AllocMessageHandle((gx*)self);
+		AllocMessageHandle((MessageHandle*)self);
 		return self;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void LanguageSupportDestroy(b.LanguageSupport* self)
+	internal unsafe static void LanguageSupportDestroy(CrtImplementationDetails.LanguageSupport* self)
 	{
-		FreeMessageHandle((gx*)self);
+		FreeMessageHandle((MessageHandle*)self);
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal unsafe static void LanguageSupportInitialize(b.LanguageSupport* self)
+	internal unsafe static void LanguageSupportInitialize(CrtImplementationDetails.LanguageSupport* self)
 	{
 		bool countIncremented = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetMessageString((gx*)self, "The C++ module failed to load.\n");
+			SetMessageString((MessageHandle*)self, "The C++ module failed to load.\n");
 			// The increment sits in a finally block of a constrained region so it cannot be
 			// interrupted halfway; the flag then records whether cleanup must undo it.
 			RuntimeHelpers.PrepareConstrainedRegions();
@@ -2348,7 +2348,7 @@ internal partial class Module1
 			}
 			// The message text set before the failing step is what the module load exception
 			// reports.
-			ThrowModuleLoadException(GetMessageString((gx*)self), null);
+			ThrowModuleLoadException(GetMessageString((MessageHandle*)self), null);
 		}
 		catch (Exception e)
 		{
@@ -2356,12 +2356,12 @@ internal partial class Module1
 			{
 				Cleanup(self, e);
 			}
-			ThrowModuleLoadException(GetMessageString((gx*)self), e);
+			ThrowModuleLoadException(GetMessageString((MessageHandle*)self), e);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string GetMessageString(gx* self)
+	internal unsafe static string GetMessageString(MessageHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -2370,7 +2370,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static gx* SetMessageString(gx* self, string value)
+	internal unsafe static MessageHandle* SetMessageString(MessageHandle* self, string value)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -2380,7 +2380,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeMessageHandle(gx* self)
+	internal unsafe static void FreeMessageHandle(MessageHandle* self)
 	{
 		nint address = new IntPtr(*(int*)self);
 		GCHandle gCHandle = (GCHandle)address;
@@ -2390,7 +2390,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static gx* AllocMessageHandle(gx* self)
+	internal unsafe static MessageHandle* AllocMessageHandle(MessageHandle* self)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)handle.ToPointer();
@@ -2647,7 +2647,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[SecurityCritical]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 // This module's C++/CLI support: start-up state, load failures and the uninitializer.
-namespace b
+namespace CrtImplementationDetails
 {
 	// The handle of the load-failure message.
 	[StructLayout(LayoutKind.Sequential, Size = 4)]

@@ -98,20 +98,20 @@ internal struct _s__ThrowInfo { }
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct PostDllMain { }
 
 // CArray<CUniqueTormeraId>: vtable, data, size, capacity, grow-by.
-[StructLayout(LayoutKind.Sequential, Size = 20)] internal struct ag { }
+[StructLayout(LayoutKind.Sequential, Size = 20)] internal struct CUniqueTormeraIdArray { }
 
 // Fields that hold one 4-byte GCHandle.
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gx { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct x { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct y { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct z { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dn { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dp { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dq { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dr { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ds { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dt { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dy { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct MessageHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PostProcessingHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ItemStateHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FeaturesValidatorHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct VcdwHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TrackConversionPreviewHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TrackConversionProgressHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TrackCollectionHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ServiceConfigHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct BusinessLogicHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FileAdditionProgressHandle { }
 
 internal enum PLAYER_PROXY { }
 internal enum ConvertSession { CS_CONVERT, CS_BURN_VCD }
@@ -136,19 +136,19 @@ internal struct _CRSModule_
 namespace ATL
 {
 	// A CString is one 4-byte slot.
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct w { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ad { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CStringT { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CSimpleStringT { }
 	internal struct IAtlStringMgr { }
 	internal struct CAtlComModule { }
 }
 
 namespace std
 {
-	// Iterators hold one node pointer; dm is a vector of CStrings: first, last, end of storage.
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct aa { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ab { }
-	internal struct ae { }
-	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct dm { }
+	// Iterators hold one node pointer; StringVector is a vector of CStrings: first, last, end of storage.
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ConstIterator { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Iterator { }
+	internal struct Node { }
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct StringVector { }
 }
 
 namespace BelsaTra.BaseServices.log4NetNativeWrapper

@@ -37,18 +37,18 @@ internal partial class Module1
 		return (int)chars;
 	}
 
-	internal unsafe static ATL.w* StringConstruct(ATL.w* p0, char* p1)
+	internal unsafe static ATL.CStringT* StringConstruct(ATL.CStringT* p0, char* p1)
 	{
 		*(int*)p0 = CopyChars(p1);
 		return p0;
 	}
 
-	internal unsafe static char* StringGetChars(ATL.ad* p0)
+	internal unsafe static char* StringGetChars(ATL.CSimpleStringT* p0)
 	{
 		return (char*)(*(int*)p0);
 	}
 
-	internal unsafe static ATL.w* StringAssign(ATL.w* p0, ATL.w* p1)
+	internal unsafe static ATL.CStringT* StringAssign(ATL.CStringT* p0, ATL.CStringT* p1)
 	{
 		if (p0 != p1)
 		{
@@ -59,7 +59,7 @@ internal partial class Module1
 		return p0;
 	}
 
-	internal unsafe static void StringDestroy(ATL.w* p0)
+	internal unsafe static void StringDestroy(ATL.CStringT* p0)
 	{
 		OperatorDelete((void*)(*(int*)p0));
 		*(int*)p0 = 0;
@@ -113,11 +113,11 @@ internal partial class Module1
 	}
 
 	// Each CString element is its length, written as a count, then its UTF-16 characters.
-	internal unsafe static void ArchiveWriteStrings(CArchive* p0, ATL.w* p1, uint p2)
+	internal unsafe static void ArchiveWriteStrings(CArchive* p0, ATL.CStringT* p1, uint p2)
 	{
 		for (uint i = 0u; i < p2; i++)
 		{
-			char* text = StringGetChars((ATL.ad*)((nint)p1 + (int)(i * 4u)));
+			char* text = StringGetChars((ATL.CSimpleStringT*)((nint)p1 + (int)(i * 4u)));
 			uint length = 0u;
 			while (text != null && text[length] != '\0')
 			{
@@ -132,7 +132,7 @@ internal partial class Module1
 	}
 
 	// Returns how many elements were read whole; one cut short is left as it was.
-	internal unsafe static uint ArchiveReadStrings(CArchive* p0, ATL.w* p1, uint p2)
+	internal unsafe static uint ArchiveReadStrings(CArchive* p0, ATL.CStringT* p1, uint p2)
 	{
 		for (uint i = 0u; i < p2; i++)
 		{
@@ -143,7 +143,7 @@ internal partial class Module1
 				OperatorDelete(chars);
 				return i;
 			}
-			ATL.w* slot = (ATL.w*)((nint)p1 + (int)(i * 4u));
+			ATL.CStringT* slot = (ATL.CStringT*)((nint)p1 + (int)(i * 4u));
 			StringDestroy(slot);
 			StringConstruct(slot, chars);
 			OperatorDelete(chars);

@@ -39,7 +39,7 @@ internal partial class Module1
 
 	internal unsafe static int crExceptionFilter(uint p0, _EXCEPTION_POINTERS* p1)
 	{
-		Console.Error.WriteLine("Crash report: exception 0x{0:X8}.", p0);
+		Console.Error.WriteLine("Crash report: exception code {0:X8}.", p0);
 		return 1;
 	}
 }

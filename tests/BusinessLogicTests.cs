@@ -121,7 +121,7 @@ public unsafe class BusinessLogicTests
 			tracks.TrackProcessingStateChanged += (path, state) => seen.Add($"{path} {state.State}");
 			tracks.AllTracksProcessingStateReset += () => seen.Add("all reset");
 			ConverterTrackCollectionNative* observer = (ConverterTrackCollectionNative*)Module1.mediaObservers.Last();
-			ATL.w* path = Native.String("a.mp3");
+			ATL.CStringT* path = Native.String("a.mp3");
 
 			Module1.OnFileAdditionStarted(observer, true);
 			Module1.OnTrackAdded(observer, path, true, false, true, false);
@@ -174,7 +174,7 @@ public unsafe class BusinessLogicTests
 	{
 		using (NewLogic())
 		{
-			ATL.w* path = Native.String("b.mp3");
+			ATL.CStringT* path = Native.String("other.mp3");
 
 			Module1.OnTrackConversionStarted((ConverterTrackConversionProgressNative*)Module1.trackProgressListeners.Last(), path, false, true, default(PLAYER_PROXY));
 

@@ -4,23 +4,23 @@ using Xunit;
 
 public unsafe class ContainerTests
 {
-	private static ag* Ids(params string[] ids)
+	private static CUniqueTormeraIdArray* Ids(params string[] ids)
 	{
-		ag* array = (ag*)Module1.OperatorNew((uint)sizeof(ag));
+		CUniqueTormeraIdArray* array = (CUniqueTormeraIdArray*)Module1.OperatorNew((uint)sizeof(CUniqueTormeraIdArray));
 		Module1.ane(array, ids.Length, -1);
 		for (int i = 0; i < ids.Length; i++)
 		{
-			Module1.StringAssign((ATL.w*)(*(int*)((byte*)array + 4) + i * 4), Native.String(ids[i]));
+			Module1.StringAssign((ATL.CStringT*)(*(int*)((byte*)array + 4) + i * 4), Native.String(ids[i]));
 		}
 		return array;
 	}
 
-	private static string[] Texts(ag* array)
+	private static string[] Texts(CUniqueTormeraIdArray* array)
 	{
 		string[] texts = new string[*(int*)((byte*)array + 8)];
 		for (int i = 0; i < texts.Length; i++)
 		{
-			texts[i] = Native.Text((ATL.w*)(*(int*)((byte*)array + 4) + i * 4));
+			texts[i] = Native.Text((ATL.CStringT*)(*(int*)((byte*)array + 4) + i * 4));
 		}
 		return texts;
 	}
@@ -28,13 +28,13 @@ public unsafe class ContainerTests
 	[Fact]
 	public void IdsAreAppendedAsCopiesAndAnArrayIsNotAppendedToItself()
 	{
-		ag* ids = Ids("a", "b");
-		ag* more = Ids("c", "d", "e", "f", "g");
+		CUniqueTormeraIdArray* ids = Ids("A", "B");
+		CUniqueTormeraIdArray* more = Ids("C", "D", "E", "F", "G");
 
 		Assert.Equal(2, Module1.AppendIds(ids, more));
 		Module1.ane(more, 0, -1);
 
-		Assert.Equal(new[] { "a", "b", "c", "d", "e", "f", "g" }, Texts(ids));
+		Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "G" }, Texts(ids));
 		Assert.Throws<ArgumentException>(() => Module1.AppendIds(ids, ids));
 		Assert.Throws<ArgumentException>(() => Module1.CopyIds(null, (CUniqueTormeraId*)*(int*)((byte*)ids + 4), 1));
 		Module1.CopyIds(null, null, 0);
@@ -44,16 +44,16 @@ public unsafe class ContainerTests
 	public void IdsAreStoredThenLoadedThroughAnArchive()
 	{
 		MemoryStream stream = new MemoryStream();
-		ag* stored = Ids("x", "y", "z");
+		CUniqueTormeraIdArray* stored = Ids("X", "Y", "Z");
 		Module1.SerializeIds(stored, Native.Archive(stream, false));
 		// The loaded ids outlive the array they were stored from.
 		Module1.ane(stored, 0, -1);
 		stream.Position = 0;
-		ag* loaded = Ids("old");
+		CUniqueTormeraIdArray* loaded = Ids("old");
 
 		Module1.SerializeIds(loaded, Native.Archive(stream, true));
 
-		Assert.Equal(new[] { "x", "y", "z" }, Texts(loaded));
+		Assert.Equal(new[] { "X", "Y", "Z" }, Texts(loaded));
 		Assert.Equal(2 + 3 * 4, stream.Length);
 	}
 
@@ -86,19 +86,19 @@ public unsafe class ContainerTests
 		foreach (uint capacity in new[] { 3u, 1024u })
 		{
 			int* vector = stackalloc int[3];
-			ATL.w* storage = (ATL.w*)Module1.AllocateElements(capacity, 4u, true);
+			ATL.CStringT* storage = (ATL.CStringT*)Module1.AllocateElements(capacity, 4u, true);
 			Module1.StringAssign(storage, Native.String("one"));
-			Module1.StringAssign((ATL.w*)((byte*)storage + 4), Native.String("two"));
+			Module1.StringAssign((ATL.CStringT*)((byte*)storage + 4), Native.String("two"));
 			vector[0] = (int)storage;
 			vector[1] = (int)storage + 8;
 			vector[2] = (int)storage + (int)capacity * 4;
 
-			Module1.DestroyStringVector((std.dm*)vector);
+			Module1.DestroyStringVector((std.StringVector*)vector);
 
 			Assert.Equal(new[] { 0, 0, 0 }, new[] { vector[0], vector[1], vector[2] });
 			Assert.Equal(0, *(int*)storage);
 		}
-		ATL.w* text = Native.String("text");
+		ATL.CStringT* text = Native.String("text");
 		Module1.FormatStringDestroy((CFormatString*)text);
 		Assert.Equal(0, *(int*)text);
 	}
@@ -109,7 +109,7 @@ public unsafe class ContainerTests
 		int source = 0x1234;
 		int target = 0;
 
-		Assert.True(Module1.CopyNodePointer((std.ab*)&source, (std.aa*)&target) == (std.aa*)&target);
+		Assert.True(Module1.CopyNodePointer((std.Iterator*)&source, (std.ConstIterator*)&target) == (std.ConstIterator*)&target);
 		Assert.Equal(0x1234, target);
 	}
 }

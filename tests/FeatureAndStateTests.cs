@@ -55,7 +55,7 @@ public unsafe class FeatureAndStateTests
 	public void QueueItemStateIsReadFromTheManagedStateBehindTheItem()
 	{
 		byte* item = stackalloc byte[588];
-		y* handle = Module1.AllocItemStateHandle((y*)(item + 584));
+		ItemStateHandle* handle = Module1.AllocItemStateHandle((ItemStateHandle*)(item + 584));
 
 		Assert.True(Module1.HasNoManagedState((CPPQItemWithManagedData*)item));
 		Assert.False(Module1.IsFailedOrStopped((CPPQItemWithManagedData*)item));

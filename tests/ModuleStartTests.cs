@@ -35,7 +35,7 @@ public unsafe class ModuleStartTests
 	[Fact]
 	public void TheModuleStartRunsEveryStage()
 	{
-		Assert.Equal(new[] { b.Progress.Finished, b.Progress.Finished, b.Progress.Finished }, new[] { Module1.nativeProgress, Module1.perProcessProgress, Module1.perAppDomainProgress });
+		Assert.Equal(new[] { CrtImplementationDetails.Progress.Finished, CrtImplementationDetails.Progress.Finished, CrtImplementationDetails.Progress.Finished }, new[] { Module1.nativeProgress, Module1.perProcessProgress, Module1.perAppDomainProgress });
 		Assert.Equal(1, Module1.initialized);
 		Assert.True(Module1.isDefaultDomain);
 		Assert.True(Module1.IsNativeInitialized());
@@ -72,7 +72,7 @@ public unsafe class ModuleStartTests
 
 		Module1.ResetInitialized();
 		Module1.ResetUninitialized();
-		b.LanguageSupport support;
+		CrtImplementationDetails.LanguageSupport support;
 		Module1.LanguageSupportConstruct(&support);
 		Module1.LanguageSupportInitialize(&support);
 		Module1.LanguageSupportDestroy(&support);
@@ -92,12 +92,12 @@ public unsafe class ModuleStartTests
 			Assert.Equal(0, Module1._atexit_helper(&FailOnce, size, end, begin));
 		}
 		Exception loadFailure = new Exception("load failed");
-		b.LanguageSupport* support = (b.LanguageSupport*)Module1.OperatorNew((uint)sizeof(b.LanguageSupport));
+		CrtImplementationDetails.LanguageSupport* support = (CrtImplementationDetails.LanguageSupport*)Module1.OperatorNew((uint)sizeof(CrtImplementationDetails.LanguageSupport));
 		Module1.LanguageSupportConstruct(support);
 		// Cleanup takes back the count that a failed load had raised.
 		Interlocked.Increment(ref Module1.afw);
 
-		b.ModuleLoadExceptionHandlerException failure = Assert.Throws<b.ModuleLoadExceptionHandlerException>(() => Module1.Cleanup(support, loadFailure));
+		CrtImplementationDetails.ModuleLoadExceptionHandlerException failure = Assert.Throws<CrtImplementationDetails.ModuleLoadExceptionHandlerException>(() => Module1.Cleanup(support, loadFailure));
 
 		Module1.LanguageSupportDestroy(support);
 		Assert.StartsWith("A nested exception occurred", failure.Message);
@@ -150,7 +150,7 @@ public unsafe class ModuleStartTests
 			string report = child.StandardError.ReadToEnd();
 			child.WaitForExit();
 			Assert.Equal(1, child.ExitCode);
-			Assert.Contains("Crash report: exception 0xC0000005", report);
+			Assert.Contains("Crash report: exception code C0000005", report);
 		}
 	}
 }

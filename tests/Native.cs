@@ -6,9 +6,9 @@ using System.Runtime.InteropServices;
 // of the crash filter's test.
 internal static unsafe class Native
 {
-	internal static ATL.w* String(string text)
+	internal static ATL.CStringT* String(string text)
 	{
-		ATL.w* slot = (ATL.w*)Module1.OperatorNew(4u);
+		ATL.CStringT* slot = (ATL.CStringT*)Module1.OperatorNew(4u);
 		fixed (char* chars = text)
 		{
 			Module1.StringConstruct(slot, chars);
@@ -16,9 +16,9 @@ internal static unsafe class Native
 		return slot;
 	}
 
-	internal static string Text(ATL.w* slot)
+	internal static string Text(ATL.CStringT* slot)
 	{
-		return new string(Module1.StringGetChars((ATL.ad*)slot));
+		return new string(Module1.StringGetChars((ATL.CSimpleStringT*)slot));
 	}
 
 	internal static CArchive* Archive(Stream stream, bool loading)

@@ -5,8 +5,8 @@ public unsafe class SettingsTests
 	[Fact]
 	public void SettingsAreStoredAndReadUnderCStringKeys()
 	{
-		ATL.w* count = Native.String("Converter.Threads");
-		ATL.w* enabled = Native.String("Converter.Enabled");
+		ATL.CStringT* count = Native.String("Converter.Threads");
+		ATL.CStringT* enabled = Native.String("Converter.Enabled");
 
 		Module1.ConfigSet(count, 3);
 		Module1.ConfigSet(enabled, true);
