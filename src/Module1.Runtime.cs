@@ -7,29 +7,29 @@ using Microsoft.Win32;
 internal partial class Module1
 {
 	// Per-process start-up done.
-	internal static bool afv;
+	internal static bool perProcessInitialized;
 
 	// Domains that have started the module.
-	internal static int afw;
+	internal static int domainCount;
 
 	// The native side was started here and needs the C runtime's exit.
-	internal static bool afz;
+	internal static bool needsCExit;
 
 	// The native side is started.
-	internal static bool aft;
+	internal static bool nativeInitialized;
 
 	// The native side was started from the module start.
-	internal static bool agc;
+	internal static bool nativeStartedByModule;
 
 	// The process exit list: begin and end, both encoded, and its size in entries.
 	[FixedAddressValueType]
-	internal static unsafe void** agm;
+	internal static unsafe void** __onexitbegin_m;
 
 	[FixedAddressValueType]
-	internal static unsafe void** agq;
+	internal static unsafe void** __onexitend_m;
 
 	[FixedAddressValueType]
-	internal static uint agn;
+	internal static uint __exit_list_size;
 
 	// The crash reporter's hidden section and entry names.
 	internal static unsafe char* aha;
@@ -60,7 +60,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void bbb(CrtImplementationDetails.LanguageSupport* self)
+	internal unsafe static void InitializeModule(CrtImplementationDetails.LanguageSupport* self)
 	{
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 		if (isDefaultDomain)
@@ -72,9 +72,9 @@ internal partial class Module1
 		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initializing;
 		postDllMain = PostDllMainConstruct((PostDllMain*)OperatorNew((uint)sizeof(PostDllMain)));
 		__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_initialized;
-		aft = true;
-		afz = true;
-		agc = true;
+		nativeInitialized = true;
+		needsCExit = true;
+		nativeStartedByModule = true;
 		nativeProgress = CrtImplementationDetails.Progress.Finished;
 		SetMessageString((MessageHandle*)self, "The C++ module failed to load during process initialization.\n");
 		perProcessProgress = CrtImplementationDetails.Progress.Started;
@@ -82,7 +82,7 @@ internal partial class Module1
 		// The raw DllMain's detach goes on the process exit list, so it is attached once the list exists.
 		InitRawDllMain();
 		RegisterExitHandler();
-		afv = true;
+		perProcessInitialized = true;
 		perProcessProgress = CrtImplementationDetails.Progress.Finished;
 		SetMessageString((MessageHandle*)self, "The C++ module failed to load during appdomain initialization.\n");
 		perAppDomainProgress = CrtImplementationDetails.Progress.Started;
@@ -94,14 +94,14 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool baj()
+	internal static bool HasPerProcess()
 	{
 		// The module has per-process start-up work: the exit list and its handlers.
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bak()
+	internal static bool HasNative()
 	{
 		// The module has native start-up work: its DllMain bridges.
 		return true;
@@ -109,17 +109,17 @@ internal partial class Module1
 
 	// This process hosts the module in its default domain alone, so the default domain's
 	// callbacks run in place.
-	internal unsafe static void ban()
+	internal unsafe static void KeepAliveInDefaultDomain()
 	{
 		KeepAliveCallback(null);
 	}
 
-	internal unsafe static void bbe()
+	internal unsafe static void ExitInDefaultDomain()
 	{
 		DefaultDomainExitCallback(null);
 	}
 
-	internal unsafe static void art()
+	internal unsafe static void DestroyPostDllMain()
 	{
 		PostDllMainDestroy(postDllMain);
 		OperatorDelete(postDllMain);
@@ -128,9 +128,9 @@ internal partial class Module1
 
 	internal unsafe static int _atexit_m(delegate*<void> func)
 	{
-		fixed (uint* size = &agn)
-		fixed (void*** end = &agq)
-		fixed (void*** begin = &agm)
+		fixed (uint* size = &__exit_list_size)
+		fixed (void*** end = &__onexitend_m)
+		fixed (void*** begin = &__onexitbegin_m)
 		{
 			return _atexit_helper(func, size, end, begin);
 		}
@@ -138,7 +138,7 @@ internal partial class Module1
 
 	internal unsafe static void _exit_callback()
 	{
-		RunExitList(ref agn, ref agm, ref agq);
+		RunExitList(ref __exit_list_size, ref __onexitbegin_m, ref __onexitend_m);
 		FinalizeLock();
 	}
 
@@ -167,18 +167,18 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void bbr(object value)
+	internal unsafe static void AllocLockHandle(object value)
 	{
 		lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
-	internal static object bbs()
+	internal static object GetLockObject()
 	{
 		ValueType handle = GetLockHandle();
 		return (handle != null) ? ((GCHandle)handle).Target : null;
 	}
 
-	internal unsafe static void bbt()
+	internal unsafe static void FreeLockHandle()
 	{
 		if (lockHandle != null)
 		{
@@ -188,7 +188,7 @@ internal partial class Module1
 	}
 
 	// The integer setting entry under section, in the user's settings.
-	internal static int bcf(string section, string entry, int defaultValue)
+	internal static int GetProfileInt(string section, string entry, int defaultValue)
 	{
 		object value = Registry.CurrentUser.OpenSubKey(section)?.GetValue(entry);
 		return (value is int setting) ? setting : defaultValue;
@@ -209,7 +209,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static TormeraItems.ManagedTormeraItemState aoi(ConverterTrackCollectionNative* self, CMedia.ProcessingState processingState)
+	internal unsafe static TormeraItems.ManagedTormeraItemState ToManagedItemState(ConverterTrackCollectionNative* self, CMedia.ProcessingState processingState)
 	{
 		switch (processingState)
 		{
@@ -232,7 +232,7 @@ internal partial class Module1
 	/// CArray SetSize for CUniqueTormeraId: data at 4, size at 8, capacity at 12, grow-by at 16.
 	/// A negative grow-by keeps the current one; a negative size is refused.
 	/// </summary>
-	internal unsafe static void ane(CUniqueTormeraIdArray* self, int newSize, int growBy)
+	internal unsafe static void SetIdArraySize(CUniqueTormeraIdArray* self, int newSize, int growBy)
 	{
 		if (newSize < 0)
 		{
@@ -281,7 +281,7 @@ internal partial class Module1
 		*(int*)((nint)self + 8) = newSize;
 	}
 
-	internal unsafe static void ajh(void* block, uint count, uint size)
+	internal unsafe static void FreeElements(void* block, uint count, uint size)
 	{
 		// Blocks of 4096 bytes or more were aligned by AllocateElements, with the raw pointer 4
 		// bytes below.

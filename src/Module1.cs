@@ -1635,7 +1635,7 @@ internal partial class Module1
 			// example a 40-byte span holds 10 strings.
 			uint count = (uint)((*(int*)((nint)self + 8) - *(int*)self) >> 2);
 			ATL.CStringT* storage = (ATL.CStringT*)(*(int*)self);
-			ajh((void*)storage, count, 4u);
+			FreeElements((void*)storage, count, 4u);
 			*(int*)self = 0;
 			*(int*)((nint)self + 4) = 0;
 			*(int*)((nint)self + 8) = 0;
@@ -1653,7 +1653,7 @@ internal partial class Module1
 		// The old size is both the copy start and the return value: the index of the first
 		// appended element.
 		int oldSize = *(int*)((nint)self + 8);
-		ane(self, *(int*)((nint)self + 8) + *(int*)((nint)src + 8), -1);
+		SetIdArraySize(self, *(int*)((nint)self + 8) + *(int*)((nint)src + 8), -1);
 		CopyIds((CUniqueTormeraId*)(*(int*)((nint)self + 4) + oldSize * 4), (CUniqueTormeraId*)(*(int*)((nint)src + 4)), *(int*)((nint)src + 8));
 		int result = oldSize;
 		return result;
@@ -1679,7 +1679,7 @@ internal partial class Module1
 		else
 		{
 			uint uNewLen = ArchiveReadCount(A_0);
-			ane(self, (int)uNewLen, -1);
+			SetIdArraySize(self, (int)uNewLen, -1);
 		}
 		SerializeIdElements(A_0, (CUniqueTormeraId*)(*(int*)((nint)self + 4)), *(int*)((nint)self + 8));
 	}
@@ -1842,7 +1842,7 @@ internal partial class Module1
 
 	internal unsafe static void OnTrackProcessingStateChanged(ConverterTrackCollectionNative* self, ATL.CStringT* strMediaPath, CMedia.ProcessingState processingState)
 	{
-		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_TrackProcessingStateChanged(new string(StringGetChars((ATL.CSimpleStringT*)strMediaPath)), aoi(self, processingState));
+		GetTrackCollection((TrackCollectionHandle*)((nint)self + 4)).raise_TrackProcessingStateChanged(new string(StringGetChars((ATL.CSimpleStringT*)strMediaPath)), ToManagedItemState(self, processingState));
 	}
 
 	internal unsafe static void OnAllTracksProcessingStateReset(ConverterTrackCollectionNative* self)
@@ -2042,7 +2042,7 @@ internal partial class Module1
 
 	internal unsafe static void RegisterExitHandler()
 	{
-		delegate*<void> exitHandler = &art;
+		delegate*<void> exitHandler = &DestroyPostDllMain;
 		_atexit_m(exitHandler);
 	}
 
@@ -2180,13 +2180,13 @@ internal partial class Module1
 	{
 		// Native setup is needed if the first check holds and the module is not yet marked, or if
 		// the second check holds, its flag is clear and native startup has not begun.
-		return ((baj() && !afv) || (bak() && !agc && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started)) ? true : false;
+		return ((HasPerProcess() && !perProcessInitialized) || (HasNative() && !nativeStartedByModule && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started)) ? true : false;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsNativeInitialized()
 	{
-		return aft;
+		return nativeInitialized;
 	}
 
 	internal static void ResetInitialized()
@@ -2230,7 +2230,7 @@ internal partial class Module1
 		// This message is set first so a failure during default domain setup reports this specific
 		// text.
 		SetMessageString((MessageHandle*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		ban();
+		KeepAliveInDefaultDomain();
 	}
 
 	[SecurityCritical]
@@ -2245,14 +2245,14 @@ internal partial class Module1
 		// Shutdown order: run the exit callbacks, then tear down the native runtime only if it was
 		// started here, and reset the start state so a later start can run again.
 		_exit_callback();
-		afv = false;
-		if (afz)
+		perProcessInitialized = false;
+		if (needsCExit)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_native_startup_not_started;
-			afz = false;
+			needsCExit = false;
 		}
-		agc = false;
+		nativeStartedByModule = false;
 		return 0;
 	}
 
@@ -2267,11 +2267,11 @@ internal partial class Module1
 		{
 			// Only the domain that brings the shared count to zero runs the final process-level
 			// cleanup.
-			bool lastDomain = Interlocked.Decrement(ref afw) == 0;
+			bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			AppExitCallback();
 			if (lastDomain)
 			{
-				bbe();
+				ExitInDefaultDomain();
 			}
 		}
 	}
@@ -2285,11 +2285,11 @@ internal partial class Module1
 		{
 			// Undoes the count increment made during initialization, then runs the same exit
 			// sequence as a domain unload.
-			bool lastDomain = Interlocked.Decrement(ref afw) == 0;
+			bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			AppExitCallback();
 			if (lastDomain)
 			{
-				bbe();
+				ExitInDefaultDomain();
 			}
 		}
 		catch (RuntimeWrappedException)
@@ -2333,10 +2333,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref afw);
+				Interlocked.Increment(ref domainCount);
 				countIncremented = true;
 			}
-			bbb(self);
+			InitializeModule(self);
 		}
 		catch (RuntimeWrappedException)
 		{
@@ -2420,7 +2420,7 @@ internal partial class Module1
 	{
 		// The old handle value is cleared before the new object is stored.
 		lockHandle = null;
-		bbr(value);
+		AllocLockHandle(value);
 	}
 
 	[DebuggerStepThrough]
@@ -2428,7 +2428,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockInitialized()
 	{
-		return (bbs() != null) ? true : false;
+		return (GetLockObject() != null) ? true : false;
 	}
 
 	[DebuggerStepThrough]
@@ -2454,7 +2454,7 @@ internal partial class Module1
 		lockRefCount--;
 		if (lockRefCount == 0)
 		{
-			bbt();
+			FreeLockHandle();
 		}
 	}
 
@@ -2462,14 +2462,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(bbs());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(bbs());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
@@ -2617,9 +2617,9 @@ internal partial class Module1
 			// The exit list starts with room for 32 entries of a function pointer's size; that is
 			// why the size field is set to 32.
 			IntPtr block = Marshal.AllocHGlobal(32 * sizeof(void*));
-			agm = (void**)EncodePointer(block.ToPointer());
-			agq = agm;
-			agn = 32u;
+			__onexitbegin_m = (void**)EncodePointer(block.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;
@@ -2666,7 +2666,7 @@ internal partial class Module1
 	internal unsafe static bool ShouldReportCrash()
 	{
 		bool result;
-		int status = bcf(new string(aha), new string(ahc), 0);
+		int status = GetProfileInt(new string(aha), new string(ahc), 0);
 		int isZero;
 		if (status == 0)
 		{
@@ -2684,7 +2684,7 @@ internal partial class Module1
 	internal unsafe static bool IsCrashHandlingEnabled()
 	{
 		bool result;
-		int status = bcf(new string(aha), new string(ahb), 0);
+		int status = GetProfileInt(new string(aha), new string(ahb), 0);
 		int isZero;
 		if (status == 0)
 		{

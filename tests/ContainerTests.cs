@@ -7,7 +7,7 @@ public unsafe class ContainerTests
 	private static CUniqueTormeraIdArray* Ids(params string[] ids)
 	{
 		CUniqueTormeraIdArray* array = (CUniqueTormeraIdArray*)Module1.OperatorNew((uint)sizeof(CUniqueTormeraIdArray));
-		Module1.ane(array, ids.Length, -1);
+		Module1.SetIdArraySize(array, ids.Length, -1);
 		for (int i = 0; i < ids.Length; i++)
 		{
 			Module1.StringAssign((ATL.CStringT*)(*(int*)((byte*)array + 4) + i * 4), Native.String(ids[i]));
@@ -32,7 +32,7 @@ public unsafe class ContainerTests
 		CUniqueTormeraIdArray* more = Ids("C", "D", "E", "F", "G");
 
 		Assert.Equal(2, Module1.AppendIds(ids, more));
-		Module1.ane(more, 0, -1);
+		Module1.SetIdArraySize(more, 0, -1);
 
 		Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "G" }, Texts(ids));
 		Assert.Throws<ArgumentException>(() => Module1.AppendIds(ids, ids));
@@ -47,7 +47,7 @@ public unsafe class ContainerTests
 		CUniqueTormeraIdArray* stored = Ids("X", "Y", "Z");
 		Module1.SerializeIds(stored, Native.Archive(stream, false));
 		// The loaded ids outlive the array they were stored from.
-		Module1.ane(stored, 0, -1);
+		Module1.SetIdArraySize(stored, 0, -1);
 		stream.Position = 0;
 		CUniqueTormeraIdArray* loaded = Ids("old");
 

@@ -95,7 +95,7 @@ public unsafe class ModuleStartTests
 		CrtImplementationDetails.LanguageSupport* support = (CrtImplementationDetails.LanguageSupport*)Module1.OperatorNew((uint)sizeof(CrtImplementationDetails.LanguageSupport));
 		Module1.LanguageSupportConstruct(support);
 		// Cleanup takes back the count that a failed load had raised.
-		Interlocked.Increment(ref Module1.afw);
+		Interlocked.Increment(ref Module1.domainCount);
 
 		CrtImplementationDetails.ModuleLoadExceptionHandlerException failure = Assert.Throws<CrtImplementationDetails.ModuleLoadExceptionHandlerException>(() => Module1.Cleanup(support, loadFailure));
 
