@@ -1659,12 +1659,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void SerializeIds(CUniqueTormeraIdArray* self, CArchive* A_0)
+	internal unsafe static void SerializeIds(CUniqueTormeraIdArray* self, CArchive* pArchive)
 	{
 		int isStoring;
 		// A clear low bit of the archive mode is treated as storing; when loading, the array is
 		// resized to the stored count before elements are read.
-		if ((*(int*)((nint)A_0 + 24) & 1) == 0)
+		if ((*(int*)((nint)pArchive + 24) & 1) == 0)
 		{
 			isStoring = 1;
 		}
@@ -1674,14 +1674,14 @@ internal partial class Module1
 		}
 		if (isStoring != 0)
 		{
-			ArchiveWriteCount(A_0, (uint)(*(int*)((nint)self + 8)));
+			ArchiveWriteCount(pArchive, (uint)(*(int*)((nint)self + 8)));
 		}
 		else
 		{
-			uint uNewLen = ArchiveReadCount(A_0);
+			uint uNewLen = ArchiveReadCount(pArchive);
 			SetIdArraySize(self, (int)uNewLen, -1);
 		}
-		SerializeIdElements(A_0, (CUniqueTormeraId*)(*(int*)((nint)self + 4)), *(int*)((nint)self + 8));
+		SerializeIdElements(pArchive, (CUniqueTormeraId*)(*(int*)((nint)self + 4)), *(int*)((nint)self + 8));
 	}
 
 	internal unsafe static void CopyIds(CUniqueTormeraId* pDest, CUniqueTormeraId* pSrc, int nCount)
@@ -1786,7 +1786,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void OperatorDelete(void* A_0, void* A_1)
+	internal unsafe static void OperatorDelete(void* pBlock, void* pPlace)
 	{
 	}
 
@@ -2259,7 +2259,7 @@ internal partial class Module1
 	[SecurityCritical]
 	[PrePrepareMethod]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static void DomainUnload(object A_0, EventArgs A_1)
+	internal static void DomainUnload(object sender, EventArgs eventArgs)
 	{
 		// The exchange makes sure unload cleanup runs at most once, even if several unload
 		// notifications arrive.
