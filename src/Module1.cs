@@ -1813,8 +1813,8 @@ internal partial class Module1
 	internal unsafe static void OnFileAdditionStarted(ConverterTrackCollectionNative* self, [MarshalAs(UnmanagedType.U1)] bool silent)
 	{
 		// The collection handle is 4 bytes in and the file-addition progress handle 8 bytes in.
-		Converter.ConverterTrackCollection collection = (Converter.ConverterTrackCollection)GetTrackCollection((TrackCollectionHandle*)((nint)self + 4));
-		collection.raise_FileAdditionStarted((Converter.ConverterFileAdditionProgress)GetFileAdditionProgress((FileAdditionProgressHandle*)((nint)self + 8)), silent);
+		Converter.ConverterTrackCollection collection = GetTrackCollection((TrackCollectionHandle*)((nint)self + 4));
+		collection.raise_FileAdditionStarted(GetFileAdditionProgress((FileAdditionProgressHandle*)((nint)self + 8)), silent);
 	}
 
 	internal unsafe static void OnFileAdditionFinished(ConverterTrackCollectionNative* self)
@@ -2180,7 +2180,7 @@ internal partial class Module1
 	{
 		// Native setup is needed if the first check holds and the module is not yet marked, or if
 		// the second check holds, its flag is clear and native startup has not begun.
-		return ((HasPerProcess() && !perProcessInitialized) || (HasNative() && !nativeStartedByModule && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started)) ? true : false;
+		return (HasPerProcess() && !perProcessInitialized) || (HasNative() && !nativeStartedByModule && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_not_started);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2428,7 +2428,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockInitialized()
 	{
-		return (GetLockObject() != null) ? true : false;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]

@@ -144,7 +144,8 @@ namespace ATL
 
 namespace std
 {
-	// Iterators hold one node pointer; StringVector is a vector of CStrings: first, last, end of storage.
+	// Iterators hold one node pointer; StringVector is a vector of CStrings: first, last, end of
+	// storage.
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ConstIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Iterator { }
 	internal struct Node { }
